@@ -15,7 +15,7 @@ public class BtnData
 
 	private string spriteName = string.Empty;
 
-	public BtnData( Transform myTF, UILabel lablePoint)
+	public BtnData( Transform myTF, UILabel lablePoint = null)
 	{
 		this.myTF		= myTF;
 		this.lablePoint = lablePoint;

@@ -513,7 +513,7 @@ public class GuiPopupUpgrade : MonoBehaviour
         {
             for (int i = 0; i < tempData.Count; ++i)
             {
-                if (tempData[i].employee_department == Util.ParseSectionType(m_DataFloorShop.m_DataShopInfo[m_ShopIndex].section_numcode))
+                if (tempData[i].employee_department == (DEPARTMENT_TYPE)Util.ParseSectionType(m_DataFloorShop.m_DataShopInfo[m_ShopIndex].section_numcode))
                 {
                     m_DicAddData[SPRITE_NAME.PPM_DP_DIRECT].OnOffAddData(true );
                     m_DicAddData[SPRITE_NAME.PPM_DP_DIRECT].SetSpriteName(tempData[i].employee_image_file.ToString() );
@@ -573,7 +573,7 @@ public class GuiPopupUpgrade : MonoBehaviour
         {
             for (int i = 0; i < tempData.Count; ++i)
             {
-                if (tempData[i].employee_department == Util.ParseSectionType(m_DataFloorShop.m_DataShopInfo[m_ShopIndex].section_numcode))
+                if (tempData[i].employee_department == (DEPARTMENT_TYPE)Util.ParseSectionType(m_DataFloorShop.m_DataShopInfo[m_ShopIndex].section_numcode))
                 {
                     m_DicAddData[SPRITE_NAME.MAX_DP_SENIOR].OnOffAddData(true);
                     m_DicAddData[SPRITE_NAME.MAX_DP_SENIOR].SetSpriteName(tempData[i].employee_image_file.ToString());

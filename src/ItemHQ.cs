@@ -128,7 +128,7 @@ SPRITE_ICON=0};
                 m_DicSprite[ItemHQ.SPRITETYPE.SPRITE_ICON].spriteName    = m_HQListData.color;
                 m_DicLabel[ItemHQ.LABELTYPE.NAME].text      = string.Empty;
                 m_DicLabel[ItemHQ.LABELTYPE.TYPE].text      = m_HQListData.str_name_id_1;
-                if( m_HQListData.employee_department == DEPARTMENT_TYPE.NONE )
+                if( m_HQListData.employee_department == DEPARTMENT_TYPE.DP_NONE )
                 {
                     m_DicLabel[ItemHQ.LABELTYPE.SUBTYPE].text = string.Empty;
                 }

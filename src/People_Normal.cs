@@ -408,7 +408,7 @@ public class People_Normal : People {
 				int defAddCsi = WorldManager.instance.m_DataManager.m_SystemTable.GetDefAddCsi();
 				curScene.GetGuiManagerGame().m_GuiGameTop.SetCsiNum(defAddCsi);	// 만족도 수치 증가
 
-				StartCoroutine(DestroyDirCsi(myTF.gameObject));
+				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0f));
 				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0.3f));
 				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0.6f));
 			}
@@ -442,7 +442,7 @@ public class People_Normal : People {
 				Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
 				curScene.GetGuiManagerGame().m_GuiGameTop.SetCsiNum(WorldManager.instance.m_DataManager.m_SystemTable.GetQscCsiValue());
 
-				StartCoroutine(DestroyDirCsi(myTF.gameObject));
+				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0f));
 				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0.3f));
 				SetExclamation(-1);
 			}

@@ -565,7 +565,7 @@ public class Player
                     {
                         if (m_DataFloorShop[indexFloor].m_DataShopInfo[j].section_numcode > 0 && m_DataFloorShop[indexFloor].m_DataShopInfo[j].isActive)
                         {
-                            if (listPresident[i].employee_department == Util.ParseSectionType(m_DataFloorShop[indexFloor].m_DataShopInfo[j].section_numcode) &&
+                            if (listPresident[i].employee_department == (DEPARTMENT_TYPE)Util.ParseSectionType(m_DataFloorShop[indexFloor].m_DataShopInfo[j].section_numcode) &&
                                 !listOverlap.Contains(m_DataFloorShop[indexFloor].m_DataShopInfo[j].section_numcode))
                             {
                                 int section_numcode = m_DataFloorShop[indexFloor].m_DataShopInfo[j].section_numcode;

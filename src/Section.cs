@@ -997,7 +997,7 @@ public class Section : MonoBehaviour
         if (m_SectionMoney > 0 && m_DicButtons[BTN_NAME.MONEY].GetPathGold() != null)
         {
             //코인 수집 소리
-            MonoSingleton<SoundManager>.instance.Play((CLIP_NAME)(CLIP_NAME.CLIP_SND_GAIN_GOLD + clipNum));
+            MonoSingleton<SoundManager>.instance.Play((CLIP_NAME)(CLIP_NAME.CASH_0 + clipNum));
 
             clipNum++;
             if (clipNum > 5)
@@ -1142,7 +1142,7 @@ public class Section : MonoBehaviour
         if ( m_SectionMoney > 0 )
         {
             //코인 수집 소리
-            MonoSingleton<SoundManager>.instance.Play((CLIP_NAME)(CLIP_NAME.CLIP_SND_GAIN_GOLD + clipNum));
+            MonoSingleton<SoundManager>.instance.Play((CLIP_NAME)(CLIP_NAME.CASH_0 + clipNum));
 
             clipNum++;
             if (clipNum > 5)

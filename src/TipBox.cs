@@ -7,6 +7,9 @@ using System.Collections;
 /// </summary>
 public class TipBox : MonoSingleton<TipBox>
 {
+    // Tip indexes, in the order of the tip table's rows.
+    public enum TIPBOX_KIND { SEAT_SET, MENU_SET, EMPLOYEE_BASIC, EMPLOYEE_RANDOM, LSC_SERVICE, SEATING_CHART, CSI_MANAGEMENT, VIP_CUSTOMER, CASH_ADVERTISEMENT, COMBO_MEUNU }
+
     private GameObject m_TipBox;
 
     private Transform m_Window;

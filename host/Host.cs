@@ -1,0 +1,130 @@
+// The host: it does Unity's part. It loads scenes through the scene table, steps frames, and carries out the
+// typed commands (tap, screen, wait, key, drag, pause, resume, quit). Tests drive the game through it too.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Host
+{
+	public const float FRAME = 1f / 30f;
+
+	/// Starts an empty engine at scene AppInit.
+	public static void Start()
+	{
+		Engine.Reset();
+		Scenes.Install();
+		SceneManager.LoadScene("AppInit");
+	}
+
+	public static void Step(int frames = 1) { for (int i = 0; i < frames; i++) Engine.Step(FRAME); }
+	public static void Wait(float seconds) { Step(Math.Max(1, (int)Math.Ceiling(seconds / FRAME))); }
+
+	/// Steps until the condition holds, or fails after the given game seconds.
+	public static bool StepUntil(Func<bool> condition, float seconds = 60f)
+	{
+		for (int i = 0; i < seconds / FRAME; i++) { if (condition()) return true; Step(); }
+		return condition();
+	}
+
+	/// The live object at PATH, without supplying what is missing.
+	public static GameObject Lookup(string path)
+	{
+		string[] parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
+		IEnumerable<GameObject> level = Engine.roots;
+		GameObject found = null;
+		foreach (string part in parts)
+		{
+			found = level.Where(g => g.name == part).OrderByDescending(g => g.activeInHierarchy).FirstOrDefault();
+			if (found == null) return null;
+			level = Children(found);
+		}
+		return found;
+	}
+
+	static IEnumerable<GameObject> Children(GameObject go)
+	{
+		for (int i = 0; i < go.transform.childCount; i++) yield return go.transform.GetChild(i).gameObject;
+	}
+
+	/// A click on the object at PATH: NGUI sends it the message "OnClick".
+	public static string Tap(string path)
+	{
+		GameObject go = Lookup(path);
+		if (go == null || !go.activeInHierarchy) return "no active object at " + path;
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return "tapped " + path;
+	}
+
+	/// A mouse drag by (dx, dy) pixels over ten frames, from the middle of the screen.
+	public static void Drag(float dx, float dy)
+	{
+		Vector3 start = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+		Input.mousePosition = start;
+		Input.mouseHeld = true;
+		Step();
+		for (int i = 1; i <= 10; i++)
+		{
+			Input.mousePosition = new Vector3(start.x + dx * i / 10f, start.y + dy * i / 10f, 0f);
+			Step();
+		}
+		Input.mouseHeld = false;
+		Step();
+	}
+
+	public static string PathOf(GameObject go)
+	{
+		string path = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		return path;
+	}
+
+	/// Each active label as PATH = text, the paths of active objects that take clicks, and the IMGUI labels.
+	public static string ScreenText()
+	{
+		StringBuilder sb = new StringBuilder();
+		List<string> clicks = new List<string>();
+		foreach (GameObject root in Engine.roots) Walk(root, sb, clicks);
+		if (clicks.Count > 0) sb.AppendLine("taps: " + string.Join(" | ", clicks));
+		foreach (string label in GUI.recordedLabels) sb.AppendLine("gui: " + label.Replace("\n", "\\n"));
+		return sb.ToString();
+	}
+
+	static void Walk(GameObject go, StringBuilder sb, List<string> clicks)
+	{
+		if (!go.activeInHierarchy) return;
+		UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
+		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+			sb.AppendLine(PathOf(go) + " = " + label.text.Replace("\n", "\\n"));
+		if (go.GetComponents<UIEventListener>().Any(l => l.onClick != null) || go.GetComponents<UIEventTrigger>().Any(t => t.onClick.Count > 0))
+			clicks.Add(PathOf(go));
+		foreach (GameObject child in Children(go).ToList()) Walk(child, sb, clicks);
+	}
+
+	/// Runs one typed command. Returns false for quit.
+	public static bool Command(string line, Action<float> wait)
+	{
+		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		string arg = words.Length > 1 ? words[1].Trim() : "";
+		switch (words[0])
+		{
+			case "tap": System.Console.WriteLine(Tap(arg)); break;
+			case "screen": System.Console.Write(ScreenText()); System.Console.WriteLine("--"); break;
+			case "wait": wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
+			case "drag":
+				string[] d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Drag(float.Parse(d[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(d[1], System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "pause": Engine.SendToAll("OnApplicationPause", true); break;
+			case "resume": Engine.SendToAll("OnApplicationPause", false); break;
+			case "quit": Engine.SendToAll("OnApplicationQuit"); return false;
+			default: System.Console.WriteLine("unknown command: " + line); break;
+		}
+		return true;
+	}
+}
