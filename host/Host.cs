@@ -12,11 +12,12 @@ public static class Host
 {
 	public const float FRAME = 1f / 30f;
 
-	/// Starts an empty engine at scene AppInit.
-	public static void Start()
+	/// Starts an empty engine at scene AppInit; setUp runs on the empty engine first.
+	public static void Start(Action setUp = null)
 	{
 		Engine.Reset();
 		Scenes.Install();
+		setUp?.Invoke();
 		SceneManager.LoadScene("AppInit");
 	}
 

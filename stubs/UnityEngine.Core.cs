@@ -681,7 +681,7 @@ namespace UnityEngine
 						foreach (object e in list) copy.Add(e is Object eo && map.TryGetValue(eo, out Object em) ? em : e);
 						v = copy;
 					}
-					else if (v != null && !(v is string) && !v.GetType().IsValueType && !(v is Object) && !(v is Delegate)) continue;
+					else if (v is Delegate || (v != null && !(v is string) && !v.GetType().IsValueType && !(v is Object))) continue;
 					f.SetValue(to, v);
 				}
 		}

@@ -95,7 +95,6 @@ namespace UnityEngine
     {
         public bool isPlaying;
         public int emittedCount;
-        public bool emissionEnabled = true;
         public float rateOverTime = 10f, rateOverDistance;
         public EmissionModule emission => new EmissionModule(this);
         public void Play() { isPlaying = true; }
@@ -107,7 +106,6 @@ namespace UnityEngine
         {
             readonly ParticleSystem ps;
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-            public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; }
             public float rateOverTime { get => ps.rateOverTime; set => ps.rateOverTime = value; }
             public float rateOverDistance { get => ps.rateOverDistance; set => ps.rateOverDistance = value; }
         }
