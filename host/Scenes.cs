@@ -23,7 +23,7 @@ public static class Scenes
 	static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>
 	{
 		{ "[Prefabs]/SectionAdd", new[] { typeof(SectionAdd) } },
-		{ "[Prefabs]/Construction", new[] { typeof(Construction) } },
+		{ "[Prefabs]/Construction", new[] { typeof(UIEventListener), typeof(Construction) } },
 		{ "[Prefabs]/[Gui]/LoadingWait", new[] { typeof(LoadingWait) } },
 	};
 
