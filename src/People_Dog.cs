@@ -71,7 +71,7 @@ public class People_Dog : People
 			if( 0 < listNumCode.Count )
 			{
 				int index = UnityEngine.Random.Range(0, listNumCode.Count);
-				DataShopInfo shopData = WorldManager.instance.m_Player.GetDataShopInfo(m_IndexFloor, index);
+				DataShopInfo shopData = listNumCode[index];
 				if( 0 < shopData.section_numcode)
 				{
 					m_DestShopCode = shopData.section_numcode;
@@ -105,7 +105,7 @@ public class People_Dog : People
 			if( 0 < listNumCode.Count )
 			{
 				int index = UnityEngine.Random.Range(0, listNumCode.Count);
-				DataShopInfo shopData = WorldManager.instance.m_Player.GetDataShopInfo(m_IndexFloor, index);
+				DataShopInfo shopData = listNumCode[index];
 				if( 0 < shopData.section_numcode)
 				{
 					m_DestShopCode = shopData.section_numcode;

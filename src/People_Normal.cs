@@ -43,7 +43,7 @@ public class People_Normal : People {
 			if( 0 < listNumCode.Count )
 			{
                 int index = UnityEngine.Random.Range(0, listNumCode.Count);
-				DataShopInfo shopData = WorldManager.instance.m_Player.GetDataShopInfo(m_IndexFloor, index);
+				DataShopInfo shopData = listNumCode[index];
 				if( 0 < shopData.section_numcode)
 				{
 					m_DestShopCode = shopData.section_numcode;
@@ -89,7 +89,7 @@ public class People_Normal : People {
 			if( 0 < listNumCode.Count )
 			{
                 int index = UnityEngine.Random.Range(0, listNumCode.Count);
-				DataShopInfo shopData = WorldManager.instance.m_Player.GetDataShopInfo(m_IndexFloor, index);
+				DataShopInfo shopData = listNumCode[index];
 				if( 0 < shopData.section_numcode)
 				{
 					m_DestShopCode = shopData.section_numcode;
@@ -432,7 +432,7 @@ public class People_Normal : People {
                 // 1000, value 5, roll 1.1 gives ceil(55) = 55.
                 float res = ppm_f * value1 * 0.01f * qscCashRandom;
                 int ajsgh = Mathf.CeilToInt(res);
-				WorldManager.instance.m_Player.SetTotalMoney(ajsgh);
+				WorldManager.instance.m_Player.SetTotalMoney(ajsgh, true, true);
 
 				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0f, true));
 				SetExclamation(-1);

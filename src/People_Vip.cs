@@ -70,10 +70,7 @@ public class People_Vip : People {
 			if( listNumCode.Count > 0 )
 			{
 				int uIndex = Random.Range(0,listNumCode.Count);
-				// uIndex is a position in the filtered list but is used here as a raw shop index
-				// on the floor, so it can land on an empty slot, which goes to the numcode check
-				// below.
-				DataShopInfo dataShopInfo = MonoSingleton<WorldManager>.instance.m_Player.GetDataShopInfo(m_IndexFloor,uIndex);
+				DataShopInfo dataShopInfo = listNumCode[uIndex];
 				if( dataShopInfo.section_numcode > 0 )
 				{
 					m_DestShopCode = dataShopInfo.section_numcode;
@@ -110,7 +107,7 @@ public class People_Vip : People {
 			if( listNumCode.Count > 0 )
 			{
 				int uIndex = Random.Range(0,listNumCode.Count);
-				DataShopInfo dataShopInfo = MonoSingleton<WorldManager>.instance.m_Player.GetDataShopInfo(m_IndexFloor,uIndex);
+				DataShopInfo dataShopInfo = listNumCode[uIndex];
 				if( dataShopInfo.section_numcode > 0 )
 				{
 					m_DestShopCode = dataShopInfo.section_numcode;

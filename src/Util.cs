@@ -101,7 +101,9 @@ public static class Util
 	public static void DirOnClickUI(GameObject obj, float time = 0.3f)
 	{
 		if (obj == null) return;
-		Vector3 scale = obj.transform.localScale;
+		// A tap during a running effect keeps its target scale, so rapid taps do not shrink the widget.
+		TweenScale[] running = obj.GetComponents<TweenScale>();
+		Vector3 scale = running.Length > 0 && running[0].enabled ? running[0].to : obj.transform.localScale;
 		TweenScale tween = TweenScale.Begin(obj, time, scale);
 		tween.from = scale * 0.9f;
 		tween.ResetToBeginning();
