@@ -56,9 +56,13 @@ public static class Host
 	{
 		GameObject go = Lookup(path);
 		if (go == null || !go.activeInHierarchy) return "no active object at " + path;
+		if (!TakesClicks(go)) return "the collider is off at " + path;
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 		return "tapped " + path;
 	}
+
+	// NGUI sends no click to an object whose collider is switched off.
+	static bool TakesClicks(GameObject go) { return go.GetComponents<Collider>().All(c => c.enabled); }
 
 	/// A mouse drag by (dx, dy) pixels over ten frames, from the middle of the screen.
 	public static void Drag(float dx, float dy)
@@ -100,7 +104,7 @@ public static class Host
 		UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 			sb.AppendLine(PathOf(go) + " = " + label.text.Replace("\n", "\\n"));
-		if (go.GetComponents<UIEventListener>().Any(l => l.onClick != null) || go.GetComponents<UIEventTrigger>().Any(t => t.onClick.Count > 0))
+		if ((go.GetComponents<UIEventListener>().Any(l => l.onClick != null) || go.GetComponents<UIEventTrigger>().Any(t => t.onClick.Count > 0)) && TakesClicks(go))
 			clicks.Add(PathOf(go));
 		foreach (GameObject child in Children(go).ToList()) Walk(child, sb, clicks);
 	}

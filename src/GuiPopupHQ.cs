@@ -700,12 +700,12 @@ public class GuiPopupHQ : MonoBehaviour {
 		tp_level.ResetToBeginning ();
 
 		TweenAlpha ta_level = TweenAlpha.Begin(sp_level, 6f, 1f );
-		tp_level.method = UITweener.Method.EaseOut;
+		ta_level.method = UITweener.Method.EaseOut;
 		ta_level.from = 0f;
 		ta_level.to = 1f;
 		ta_level.delay = 0.8f;
 		ta_level.duration = 0.5f;
-		tp_level.ResetToBeginning ();
+		ta_level.ResetToBeginning ();
 
 		TweenPosition tp_up = TweenPosition.Begin(sp_up, 6f, new Vector3(0f, -54f, 0f) );
 		tp_up.method = UITweener.Method.EaseOut;
@@ -776,7 +776,7 @@ public class GuiPopupHQ : MonoBehaviour {
 		ta_up_2.to = 0f;
 		ta_up_2.delay = 0f;
 		ta_up_2.duration = 0.5f;
-		tp_up_2.ResetToBeginning ();
+		ta_up_2.ResetToBeginning ();
 
 		yield return new WaitForSeconds(2f);
         Destroy (popupLevelUpTF.gameObject);
