@@ -181,8 +181,7 @@ public class GuiPopupStaffDesc : MonoBehaviour
             m_DicLabel[LABEL_NAME.BTN_LIFETIME].text = MonoSingleton<Str>.instance.Get("STAFF_card_popup_3");
             m_DicLabel[LABEL_NAME.BTN_EXTEND].text = MonoSingleton<Str>.instance.Get("STAFF_card_popup_4");
             m_DicLabel[LABEL_NAME.BTN_TICKET].text = string.Empty +m_EmployeeData.employee_price_gold;
-            // The "0,000" format pads small values, e.g. 5 shows as "0,005" and 12345 as "12,345".
-            m_DicLabel[LABEL_NAME.BTN_GOLD].text = m_EmployeeData.employee_price_cash.ToString("0,000");
+            m_DicLabel[LABEL_NAME.BTN_GOLD].text = m_EmployeeData.employee_price_cash.ToString("#,##0");
             // Remaining time is measured against a one-day working span from the stored time.
             int time = Util.GetRemainTime(Define.ONEDAY_SECOND, m_DataStaff.GetTime());
             m_DicLabel[LABEL_NAME.BTN_TIME].text = Util.GetTimeStringHHMMSS(time);
