@@ -27,7 +27,7 @@ public class StaffTests
 
 	/// Past the tutorial, with an open Fresh Produce shop (11001) on floor 0. With staffStart set, a sales staff
 	/// member hired at that Unix time, on floor 0's first slot when onFloor. A gold count replaces the new game's.
-	static Game Start(int? staffStart = null, bool onFloor = true, double gold = -1)
+	static Game Start(int? staffStart = null, bool onFloor = true, double gold = -1, int level = 1)
 	{
 		Boot.NewSave();
 		return Boot.ToGame(() =>
@@ -43,7 +43,7 @@ public class StaffTests
 				floors.Add(new PrefFloorShop { m_DataShopInfo = slots });
 			}
 			pm.SavePrefFloorShop(floors);
-			if (gold >= 0) pm.SavePrefGameInit(new GameInit { level = 1, money = 200, goldTicket = gold });
+			if (gold >= 0) pm.SavePrefGameInit(new GameInit { level = level, money = 200, goldTicket = gold });
 			if (staffStart == null) return;
 			PrefStaff staff = new PrefStaff { staffCodes = SALES_STAFF, time = staffStart.Value, isUsed = onFloor, isActive = true };
 			pm.SavePrefDataStaff(new List<PrefStaff> { staff });
@@ -238,6 +238,22 @@ public class StaffTests
 		Assert.True(Shown(APP + "0000/BtnGold"));
 		List<int> saved = new List<int>();
 		PrefManager.instance.LoadPrefDataHQ(ref saved);
+		Assert.DoesNotContain(10511000, saved);
+	}
+
+	[Fact]
+	public void ASecondHireForAFilledHqPostAsksFirstThenReplacesTheFirst()
+	{
+		Start(gold: 500, level: 2);
+		Tap("UI Root/S_01_UIPanel/Anchor_Bottom/Btn02");
+		Tap(APP + "0000/BtnGold");
+		for (int i = 0; i < 30 && Card(10511001) == null; i++) Tap(STAFF + "App/BtnFresh");
+		Tap(Card(10511001) + "/BtnGold");
+		Assert.Equal(MonoSingleton<Str>.instance.GetString("STAFF_card_popup_5_check"), Boot.Label(MSG + "LabelDesc"));
+		Tap(MSG + "BtnYes");
+		List<int> saved = new List<int>();
+		PrefManager.instance.LoadPrefDataHQ(ref saved);
+		Assert.Contains(10511001, saved);
 		Assert.DoesNotContain(10511000, saved);
 	}
 }
