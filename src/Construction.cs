@@ -215,6 +215,7 @@ public class Construction : MonoBehaviour {
 	
 	//	콜백 함수	
 	public void CallBackFunc () {
+		StopCoroutine("RemainTiming");
 		m_ConstructionData.ActiveObject();
 
 		//	destroy
@@ -281,7 +282,7 @@ public class Construction : MonoBehaviour {
 	IEnumerator CheckDestroy() {
 		while(true){
 			
-			if(!m_ConstructionData.GetActive()){
+			if(m_ConstructionData.GetActive()){
 				break;				
 			}
 			yield return null;

@@ -84,11 +84,10 @@ public class Define {
 		MonoSingleton<WorldManager>.instance.m_DataManager.m_SystemTable.GetLoadData(0 , out table );
 
 		UPGRADE_HQ_TOUCH_SECONT_MIN	= table.str_con_td_min; //건물 강화 최소 시간
-		// One is added to the table maximum, e.g. 10 becomes 11. The section range below is built
-		// from the same table fields.
+		// One is added to the table maximum, e.g. 10 becomes 11.
 		UPGRADE_HQ_TOUCH_SECONT_MAX = table.str_con_td_max + 1; //건물 강화 최대 시간
-		UPGRADE_SECTION_TOUCH_SECONT_MIN = table.str_con_td_min; //섹션 강화 최소 시간
-		UPGRADE_SECTION_TOUCH_SECONT_MAX = table.str_con_td_max + 1; //섹션 강화 최대 시간
+		UPGRADE_SECTION_TOUCH_SECONT_MIN = table.sct_con_td_min; //섹션 강화 최소 시간
+		UPGRADE_SECTION_TOUCH_SECONT_MAX = table.sct_con_td_max + 1; //섹션 강화 최대 시간
 		INSTANT_GOLD 				= table.sp_gd_pm; //즉시 완료 금액
 
 		REFRESH_GOLD_TICKET = table.def_refresh_gold; //새로고침 횟수

@@ -444,13 +444,13 @@ public class GuiPopupSection : MonoBehaviour
 			else
 			{
 				//업그레드 풀 체크
-				MonoSingleton<MessageBox>.instance.CreateMgsBox("HQ_popup_upgrade_check_title", "Upgrade Full", MSGBOX_TYPE.OK);
+				MonoSingleton<MessageBox>.instance.CreateMgsBox(MonoSingleton<Str>.instance.Get("HQ_popup_upgrade_check_title"), "Upgrade Full", MSGBOX_TYPE.OK);
 			}
 		}
 		else
 		{
 			//에러
-			MonoSingleton<MessageBox>.instance.CreateMgsBox("HQ_popup_upgrade_check_title", "Upgrade Full", MSGBOX_TYPE.OK);
+			MonoSingleton<MessageBox>.instance.CreateMgsBox(MonoSingleton<Str>.instance.Get("HQ_popup_upgrade_check_title"), "Upgrade Full", MSGBOX_TYPE.OK);
 		}
 	}
 
