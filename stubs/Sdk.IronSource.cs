@@ -47,6 +47,9 @@ public class IronSource
             return;
         }
         Console.WriteLine("[Ad] ironSource rewarded video shown, placement " + placementName);
+        // As on a phone, the app is paused while the ad is in front and resumed before the events arrive.
+        UnityEngine.Engine.SendToAll("OnApplicationPause", true);
+        UnityEngine.Engine.SendToAll("OnApplicationPause", false);
         IronSourceEvents.Watched(new IronSourcePlacement(placementName));
     }
 

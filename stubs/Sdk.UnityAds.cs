@@ -22,7 +22,13 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             ShowResult result = IsReady(placementId) ? ShowResult.Finished : ShowResult.Failed;
-            if (result == ShowResult.Finished) Console.WriteLine("[Ad] Unity Ads video shown, placement " + placementId);
+            if (result == ShowResult.Finished)
+            {
+                Console.WriteLine("[Ad] Unity Ads video shown, placement " + placementId);
+                // As on a phone, the app is paused while the ad is in front and resumed before the callback.
+                Engine.SendToAll("OnApplicationPause", true);
+                Engine.SendToAll("OnApplicationPause", false);
+            }
             if (options != null && options.resultCallback != null) options.resultCallback(result);
         }
     }
