@@ -111,8 +111,9 @@ public class StaffTests
 	{
 		Start();
 		Tap("UI Root/S_01_UIPanel/Anchor_Bottom/Btn02");
-		// One free slot is filled each bs_emp_apl_time; three candidates fill the three slots beside the fixed one.
-		Assert.True(Host.StepUntil(() => Card(SALES_STAFF) != null, 30f), "no sales applicant drawn");
+		// One free slot is filled each bs_emp_apl_time, from three candidates for the two slots beside the fixed one.
+		Assert.True(Host.StepUntil(() => Card(SALES_STAFF) != null || Card(10512000) != null && Card(10800000) != null, 30f), "no applicant drawn");
+		for (int i = 0; i < 10 && Card(SALES_STAFF) == null; i++) Tap(STAFF + "App/BtnFresh");
 		Assert.Equal("00:05:00", Boot.Label(Card(SALES_STAFF) + "/L_Time"));
 
 		Tap(Card(SALES_STAFF) + "/BtnCash");
