@@ -1,6 +1,7 @@
 // Boots the game for a test as the host does: an empty engine, its own PlayerPrefs folder, the scene table and
 // the frame step, without sleeping.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -39,6 +40,22 @@ public static class Boot
 	public static Game ToGamePastTutorial()
 	{
 		return ToGame(() => PrefData.PrefManager.instance.SaveTutSeq(19));
+	}
+
+	/// Saves floors the way the game does: each entry opens one slot (floor, slot, section code, the section's first
+	/// slot) at the given Unix time; every other slot is empty.
+	public static void SaveFloors(int floors, double time, params (int floor, int slot, int code, int start)[] shops)
+	{
+		List<PrefFloorShop> list = new List<PrefFloorShop>();
+		for (int f = 0; f < floors; f++)
+		{
+			PrefShopInfo[] slots = new PrefShopInfo[5];
+			for (int i = 0; i < slots.Length; i++) slots[i] = new PrefShopInfo { section_numcode = -1, startIndex = -1 };
+			foreach (var s in shops)
+				if (s.floor == f) slots[s.slot] = new PrefShopInfo { section_numcode = s.code, sectionLevel = 1, startIndex = s.start, time = time, isActive = true };
+			list.Add(new PrefFloorShop { m_DataShopInfo = slots });
+		}
+		PrefData.PrefManager.instance.SavePrefFloorShop(list);
 	}
 
 	public static Player Player { get { return MonoSingleton<WorldManager>.instance.m_Player; } }

@@ -26,17 +26,7 @@ public class HQTests
 			PrefManager pm = PrefManager.instance;
 			pm.SaveTutSeq(19);
 			pm.SavePrefGameInit(new GameInit { level = 1, money = 2000, gainMoney = 2000, goldTicket = 50 });
-			var floors = new List<PrefFloorShop>();
-			for (int f = 0; f < 2; f++)
-			{
-				var floor = new PrefFloorShop { m_DataShopInfo = new PrefShopInfo[5] };
-				for (int i = 0; i < 5; i++)
-					floor.m_DataShopInfo[i] = f == 0 && i < 2
-						? new PrefShopInfo { section_numcode = 11002, sectionLevel = 1, startIndex = 0, time = Util.GetNowUnixTimeDouble(), isActive = true }
-						: new PrefShopInfo { section_numcode = -1, startIndex = -1 };
-				floors.Add(floor);
-			}
-			pm.SavePrefFloorShop(floors);
+			Boot.SaveFloors(2, Util.GetNowUnixTimeDouble(), (0, 0, 11002, 0), (0, 1, 11002, 0));
 			if (hqStartTime != 0) pm.SavePrefHQStartTime(hqStartTime);
 		});
 	}

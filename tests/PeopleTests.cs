@@ -18,11 +18,7 @@ public class PeopleTests
 		{
 			PrefManager.instance.SaveTutSeq(19);
 			PrefManager.instance.SavePrefGameInit(new GameInit { level = level, money = 1000, goldTicket = 50 });
-			PrefShopInfo e = new PrefShopInfo { section_numcode = -1, startIndex = -1 };
-			PrefShopInfo shop = new PrefShopInfo { section_numcode = 11001, sectionLevel = 1, startIndex = 2, isActive = true };
-			PrefManager.instance.SavePrefFloorShop(new List<PrefFloorShop> {
-				new PrefFloorShop { m_DataShopInfo = new[] { e, e, shop, e, e } },
-				new PrefFloorShop { m_DataShopInfo = new[] { e, e, e, e, e } } });
+			Boot.SaveFloors(2, 0, (0, 2, 11001, 2));
 		});
 	}
 

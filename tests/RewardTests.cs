@@ -44,12 +44,7 @@ public class RewardTests
 		{
 			PrefManager.instance.SaveTutSeq(19);
 			PrefManager.instance.SavePrefGameInit(new GameInit { level = level, money = 1000, goldTicket = gold });
-			double now = Util.GetNowUnixTimeDouble();
-			PrefShopInfo e = new PrefShopInfo { section_numcode = -1, startIndex = -1 };
-			PrefShopInfo Open(int code, int start) { return new PrefShopInfo { section_numcode = code, sectionLevel = 1, startIndex = start, time = now, isActive = true }; }
-			PrefManager.instance.SavePrefFloorShop(new List<PrefFloorShop> {
-				new PrefFloorShop { m_DataShopInfo = new[] { Open(11001, 0), Open(12001, 1), e, e, e } },
-				new PrefFloorShop { m_DataShopInfo = new[] { Open(11002, 0), Open(11002, 0), e, e, e } } });
+			Boot.SaveFloors(2, Util.GetNowUnixTimeDouble(), (0, 0, 11001, 0), (0, 1, 12001, 1), (1, 0, 11002, 0), (1, 1, 11002, 0));
 			more?.Invoke();
 		});
 	}

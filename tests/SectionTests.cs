@@ -39,22 +39,13 @@ public class SectionTests
 		Host.Wait(2.5f);
 	}
 
-	// A save past the tutorial whose floors hold the given shops (floor, slot, code, level, time); floors empty otherwise.
-	static Game BootWithFloors(int floors, params (int floor, int slot, int code, double time)[] shops)
+	// A save past the tutorial whose floors hold the given shops, opened at the given Unix time.
+	static Game BootWithFloors(int floors, double time = 0, params (int floor, int slot, int code, int start)[] shops)
 	{
 		return Boot.ToGame(() =>
 		{
 			PrefData.PrefManager.instance.SaveTutSeq(19);
-			List<PrefFloorShop> list = new List<PrefFloorShop>();
-			for (int f = 0; f < floors; f++)
-			{
-				PrefShopInfo[] infos = new PrefShopInfo[5];
-				for (int i = 0; i < infos.Length; i++) { infos[i].section_numcode = -1; infos[i].startIndex = -1; }
-				foreach (var s in shops)
-					if (s.floor == f) infos[s.slot] = new PrefShopInfo { section_numcode = s.code, sectionLevel = 1, startIndex = s.slot, time = s.time, isActive = true };
-				list.Add(new PrefFloorShop { m_DataShopInfo = infos });
-			}
-			PrefData.PrefManager.instance.SavePrefFloorShop(list);
+			Boot.SaveFloors(floors, time, shops);
 		});
 	}
 
@@ -150,7 +141,7 @@ public class SectionTests
 	public void TappingTheMoneyGaugeCollectsTheFloorsFullMax()
 	{
 		Boot.NewSave();
-		BootWithFloors(2, (0, 0, 11001, Util.GetNowUnixTimeDouble() - 3600));
+		BootWithFloors(2, Util.GetNowUnixTimeDouble() - 3600, (0, 0, 11001, 0));
 		Host.Wait(0.5f);
 		double max = Row(11001, 1).section_def_max;
 		Assert.Equal(N(max) + " / " + N(max), Boot.Label(Floor0 + "BtnSection/BtnMoney/LabelMoney"));

@@ -34,15 +34,7 @@ public class StaffTests
 		{
 			PrefManager pm = PrefManager.instance;
 			pm.SaveTutSeq(19);
-			PrefShopInfo empty = new PrefShopInfo { section_numcode = -1, startIndex = -1 };
-			List<PrefFloorShop> floors = new List<PrefFloorShop>();
-			for (int f = 0; f < 2; f++)
-			{
-				PrefShopInfo[] slots = { empty, empty, empty, empty, empty };
-				if (f == 0) slots[0] = new PrefShopInfo { section_numcode = 11001, sectionLevel = 1, startIndex = 0, time = Util.GetNowUnixTimeInt(), isActive = true };
-				floors.Add(new PrefFloorShop { m_DataShopInfo = slots });
-			}
-			pm.SavePrefFloorShop(floors);
+			Boot.SaveFloors(2, Util.GetNowUnixTimeInt(), (0, 0, 11001, 0));
 			if (gold >= 0) pm.SavePrefGameInit(new GameInit { level = level, money = 200, goldTicket = gold });
 			if (staffStart == null) return;
 			PrefStaff staff = new PrefStaff { staffCodes = SALES_STAFF, time = staffStart.Value, isUsed = onFloor, isActive = true };
