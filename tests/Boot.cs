@@ -13,6 +13,8 @@ public static class Boot
 	/// A new PlayerPrefs folder for this test.
 	public static string NewSave()
 	{
+		string old = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		if (old != null && old.Contains("game-test-") && Directory.Exists(old)) Directory.Delete(old, true);
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
 		return dir;
