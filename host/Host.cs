@@ -11,6 +11,8 @@ using UnityEngine.SceneManagement;
 public static class Host
 {
 	public const float FRAME = 1f / 30f;
+	/// Between pause and resume the app is in the background, and no frames run.
+	public static bool paused;
 
 	/// Starts an empty engine at scene AppInit; setUp runs on the empty engine first.
 	public static void Start(Action setUp = null)
@@ -125,8 +127,8 @@ public static class Host
 				string[] d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				Drag(float.Parse(d[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(d[1], System.Globalization.CultureInfo.InvariantCulture));
 				break;
-			case "pause": Engine.SendToAll("OnApplicationPause", true); break;
-			case "resume": Engine.SendToAll("OnApplicationPause", false); break;
+			case "pause": paused = true; Engine.SendToAll("OnApplicationPause", true); break;
+			case "resume": paused = false; Engine.SendToAll("OnApplicationPause", false); break;
 			case "quit": Engine.SendToAll("OnApplicationQuit"); return false;
 			default: System.Console.WriteLine("unknown command: " + line); break;
 		}

@@ -26,7 +26,7 @@ public static class Program
 				bool go = Host.Command(line, s => resumeAt = clock.Elapsed.TotalSeconds + s);
 				if (!go) return 0;
 			}
-			Host.Step();
+			if (!Host.paused) Host.Step();
 			next += Host.FRAME;
 			double sleep = next - clock.Elapsed.TotalSeconds;
 			if (sleep > 0) Thread.Sleep(TimeSpan.FromSeconds(sleep));

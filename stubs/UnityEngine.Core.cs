@@ -530,7 +530,7 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine { m_Owner = owner, m_Name = name };
 			if (routine == null) { c.m_Done = true; return c; }
-			if (!owner.isActiveAndEnabled && !owner.gameObject.activeInHierarchy)
+			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				c.m_Done = true;
