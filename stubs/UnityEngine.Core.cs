@@ -226,7 +226,7 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
 			// Scene and prefab content: an engine or NGUI component that a scene would have held is supplied on first lookup.
 			if (type.Assembly == typeof(GameObject).Assembly && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
-				&& type.Name != "UIEventListener")
+				&& type != typeof(UIEventListener))
 				return AddComponent(type);
 			return null;
 		}

@@ -62,6 +62,8 @@ public static class Boot
 
 	public static Player Player { get { return MonoSingleton<WorldManager>.instance.m_Player; } }
 
+	public static bool Shown(string path) { return Host.Lookup(path)?.activeInHierarchy ?? false; }
+
 	public static string Label(string path)
 	{
 		GameObject go = Host.Lookup(path);

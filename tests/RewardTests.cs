@@ -19,7 +19,6 @@ public class RewardTests
 	static BasicDataManager Data { get { return MonoSingleton<WorldManager>.instance.m_DataManager; } }
 	static double Gold() { return Boot.Player.GetGoldTicket(); }
 	static double Money() { return Boot.Player.GetTotalMoney(); }
-	static bool Active(string path) { GameObject go = Host.Lookup(path); return go != null && go.activeInHierarchy; }
 	static void Tap(string path) { Assert.StartsWith("tapped", Host.Tap(path)); }
 
 	static void AssertGold(double gold)
@@ -54,7 +53,7 @@ public class RewardTests
 	{
 		Boot.NewSave();
 		ToStore(2, 50, () => PrefManager.instance.PrefSave(PrefKey.ACHIEVE_SECTION_COUNT, "3"));
-		Assert.True(Active(Bottom + "Btn03/RedDot"));
+		Assert.True(Boot.Shown(Bottom + "Btn03/RedDot"));
 		Tap(Bottom + "Btn03");
 		string row = Ach + "ScrollVewAchieve/Grid/" + (int)ACHIEVE_TYPE.SECTION_COUNT + "/";
 		Assert.Equal(" 3 / 1", Boot.Label(row + "L_Count"));
@@ -67,7 +66,7 @@ public class RewardTests
 		Tap(row + "BtnSection/S_ItemBtnBack");
 		AssertGold(50 + Data.m_AchieveTable.GetGoldTicket(1000001) + Data.m_AchieveTable.GetGoldTicket(1000002));
 		Assert.Equal("COMPLETE", Boot.Label(row + "L_Count"));
-		Assert.False(Active(Bottom + "Btn03/RedDot"));
+		Assert.False(Boot.Shown(Bottom + "Btn03/RedDot"));
 		List<PrefAchieveInfo> saved = new List<PrefAchieveInfo>();
 		PrefManager.instance.LoadPrefAchieve(ref saved);
 		Assert.Contains(saved, i => i.achieveIndex == 1000002 && i.isComplete);
@@ -104,7 +103,7 @@ public class RewardTests
 			foreach (var s in shops.Where(s => boosted.Contains(s.code)))
 			{
 				Assert.Equal(basePpm[s.code] * m.marketing_value * 0.01, ppm(s), 6);
-				Assert.True(Active(icon(s.code)));
+				Assert.True(Boot.Shown(icon(s.code)));
 			}
 		}
 
@@ -117,8 +116,8 @@ public class RewardTests
 			PrefManager.instance.SavePrefMarketing(list);
 		});
 		Assert.Equal(new[] { 11002, 12001 }, SavedMarketing().Select(i => i.marketingNumber).OrderBy(n => n));
-		Assert.False(Active(icon(11001)));
-		Assert.True(Active(icon(11002)) && Active(icon(12001)));
+		Assert.False(Boot.Shown(icon(11001)));
+		Assert.True(Boot.Shown(icon(11002)) && Boot.Shown(icon(12001)));
 	}
 
 	[Fact]
@@ -134,7 +133,7 @@ public class RewardTests
 		Assert.Equal(0, PrefManager.instance.LoadPrefAchieveCount(ACHIEVE_TYPE.MARKET_COUNT));
 
 		Tap(Box + "BtnShop");
-		Assert.True(Active(Shop + "ItemShop_1/BtnPurchase"));
+		Assert.True(Boot.Shown(Shop + "ItemShop_1/BtnPurchase"));
 	}
 
 	[Fact]
@@ -160,7 +159,7 @@ public class RewardTests
 		Tap(Ach + "MarketSection/BtnMarket05");   // Instagram
 		AssertGold(50 + Define.SNS_REWARD_GOLD);
 		Tap(Box + "BtnOK");
-		Assert.False(Active(Ach + "MarketSection/BtnMarket05"));
+		Assert.False(Boot.Shown(Ach + "MarketSection/BtnMarket05"));
 		Tap(Ach + "MarketSection/BtnMarket05b");   // the paid-out button still opens the page
 		AssertGold(50 + Define.SNS_REWARD_GOLD);
 		PrefCheckSnsReward saved = new PrefCheckSnsReward { checkRewardInstagram = true };
@@ -190,7 +189,7 @@ public class RewardTests
 
 		Tap(Shop + "BtnSection/BtnClose");
 		Tap(Top + "Gold/SpriteBtnPlus");
-		Assert.True(Active(Shop + "ItemShop_6/BtnPurchase"));
+		Assert.True(Boot.Shown(Shop + "ItemShop_6/BtnPurchase"));
 	}
 
 	[Fact]
@@ -208,7 +207,7 @@ public class RewardTests
 			Assert.InRange(cash, cashFor(1000), cashFor(1003));
 			return int.Parse(lines[3].Split(' ').Last(), System.Globalization.NumberStyles.Number);
 		};
-		Assert.True(Active(Box + "BtnAccept") && Active(Box + "BtnDouble"));
+		Assert.True(Boot.Shown(Box + "BtnAccept") && Boot.Shown(Box + "BtnDouble"));
 		int first = total();
 		double money = Money();
 		Tap(Box + "BtnDouble");
@@ -219,7 +218,7 @@ public class RewardTests
 		Host.Command("pause", s => { });
 		age();
 		Host.Command("resume", s => { });
-		Assert.True(Active(Box + "BtnAccept"));
+		Assert.True(Boot.Shown(Box + "BtnAccept"));
 		int second = total();
 		money = Money();
 		Tap(Box + "BtnAccept");

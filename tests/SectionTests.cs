@@ -16,7 +16,6 @@ public class SectionTests
 	const string Box = "MsgBox(Clone)/Window/";
 
 	static void Tap(string path) { Assert.StartsWith("tapped", Host.Tap(path)); Host.Step(); }
-	static bool Active(string path) { GameObject go = Host.Lookup(path); return go != null && go.activeInHierarchy; }
 	static SectionLevelData Row(int code, int level) { return MonoSingleton<WorldManager>.instance.m_DataManager.m_SectionLevelTable.GetSectionType(code, level); }
 	static string N(double v) { return Util.NumToCommaStr(v); }
 
@@ -56,7 +55,7 @@ public class SectionTests
 		Boot.ToGamePastTutorial();
 		Tap(Floor0 + "Index01");
 		Host.Wait(0.2f);
-		Assert.False(Active(Sec + "ScrollSection/11001__1"));   // no grocery HQ staff yet: no card
+		Assert.False(Boot.Shown(Sec + "ScrollSection/11001__1"));   // no grocery HQ staff yet: no card
 		Tap(Sec + "BtnSection/BtnClose");
 
 		HireAndOpenSlot();
@@ -65,7 +64,7 @@ public class SectionTests
 		double money = Boot.Player.GetTotalMoney();
 		Tap(Sec + "ScrollSection/11001__1/BtnAdd");
 		Assert.Equal(N(money - row.section_purchase_cash), Boot.Label(Top + "Money/Label"));
-		Assert.False(Active(Sec + "BtnSection/BtnClose"));
+		Assert.False(Boot.Shown(Sec + "BtnSection/BtnClose"));
 		Assert.InRange(int.Parse(Boot.Label(Overlay + "/LabelTime").Substring(6)), row.section_install_second - 1, row.section_install_second);
 
 		Tap(Overlay);
@@ -73,7 +72,7 @@ public class SectionTests
 		for (int i = 0; i < 4; i++) Host.Tap(Con + "Panel/Sprite");   // each tap takes 3 to 8 s off the 10 s
 		Host.Wait(2.5f);
 
-		Assert.False(Active(Con + "L_Title"));
+		Assert.False(Boot.Shown(Con + "L_Title"));
 		Assert.Null(Host.Lookup(Overlay));
 		Assert.True(Boot.Player.GetDataShopInfo(0, 0).isActive);
 		Assert.EndsWith(" / " + N(row.section_def_max), Boot.Label(Floor0 + "BtnSection/BtnMoney/LabelMoney"));
@@ -125,7 +124,7 @@ public class SectionTests
 		}
 
 		Tap(Floor0 + "Index01");
-		Assert.False(Active(Up + "BtnUpgradeGold"));
+		Assert.False(Boot.Shown(Up + "BtnUpgradeGold"));
 		double before = Boot.Player.GetGoldTicket();
 		Tap(Up + "BtnDemolish");
 		Tap(Box + "BtnYes");
@@ -134,7 +133,7 @@ public class SectionTests
 		Assert.Contains("\"section_numcode\":-1", PlayerPrefs.GetString("floor/shop"));
 		Tap(Floor0 + "Index01");
 		Host.Wait(0.2f);
-		Assert.True(Active(Sec + "ScrollSection/11001__1"));   // offered again
+		Assert.True(Boot.Shown(Sec + "ScrollSection/11001__1"));   // offered again
 	}
 
 	[Fact]
@@ -175,10 +174,10 @@ public class SectionTests
 		Tap(Overlay);
 		Tap(Con + "BtnInstant");
 		Assert.Equal(MonoSingleton<Str>.instance.GetString("SYSTEM_NEEDGOLD"), Boot.Label(Box + "LabelDesc"));
-		Assert.True(Active(Box + "BtnShop"));
+		Assert.True(Boot.Shown(Box + "BtnShop"));
 		Assert.False(Boot.Player.GetDataShopInfo(0, 0).isActive);
 		Tap(Box + "BtnShop");
-		Assert.True(Active("UI Root/UIPopup_S10_Shop(Clone)"));
+		Assert.True(Boot.Shown("UI Root/UIPopup_S10_Shop(Clone)"));
 	}
 
 	[Fact]

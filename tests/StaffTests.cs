@@ -77,7 +77,6 @@ public class StaffTests
 		return floors[0].m_DataStaffs[0];
 	}
 
-	static bool Shown(string path) { return Host.Lookup(path)?.activeInHierarchy ?? false; }
 
 	[Fact]
 	public void HiringTheFixedApplicantFillsItsHqPostForGold()
@@ -129,7 +128,7 @@ public class StaffTests
 		Assert.Equal((50 - Define.REFRESH_GOLD_TICKET).ToString(), Boot.Label(GOLD));
 		int drawn = (Card(SALES_STAFF) != null ? 1 : 0) + (Card(10512000) != null ? 1 : 0) + (Card(10800000) != null ? 1 : 0);
 		Assert.Equal(2, drawn);
-		Assert.True(Shown(APP + "0000/BtnGold"));
+		Assert.True(Boot.Shown(APP + "0000/BtnGold"));
 	}
 
 	[Fact]
@@ -147,7 +146,7 @@ public class StaffTests
 		PrefManager.instance.LoadPrefDataStaff(ref left);
 		Assert.Empty(left);
 		Assert.Equal(-1, SavedSlot0().staffCodes);
-		Assert.False(Shown(USED_CARD));
+		Assert.False(Boot.Shown(USED_CARD));
 		Assert.Equal("03_Plus", Host.Lookup(SLOT0 + "/SpriteIcon").GetComponent<UISprite>().spriteName);
 	}
 
@@ -178,8 +177,8 @@ public class StaffTests
 		Assert.Equal(-1, SavedSlot0().time);
 		Assert.Equal("∞", Boot.Label(SLOT0 + "/btnLabel"));
 		Tap(USED_CARD);
-		Assert.False(Shown(DESC + "Window/BtnLifeTime"));
-		Assert.False(Shown(DESC + "Window/BtnExtend"));
+		Assert.False(Boot.Shown(DESC + "Window/BtnLifeTime"));
+		Assert.False(Boot.Shown(DESC + "Window/BtnExtend"));
 	}
 
 	[Fact]
@@ -214,9 +213,9 @@ public class StaffTests
 		Assert.True(SavedSales().isUsed);
 
 		Tap("UI Root/S_01_Panel/0001/BtnSection/BtnSaleStaff");
-		Assert.True(Shown(SALES_POPUP + "Back/BtnEmployee"));
+		Assert.True(Boot.Shown(SALES_POPUP + "Back/BtnEmployee"));
 		Tap(SALES_POPUP + "Back/BtnEmployee");
-		Assert.True(Shown(STAFF + "App/BtnFresh"));
+		Assert.True(Boot.Shown(STAFF + "App/BtnFresh"));
 	}
 
 	[Fact]
@@ -226,9 +225,9 @@ public class StaffTests
 		Tap("UI Root/S_01_UIPanel/Anchor_Bottom/Btn02");
 		Tap(APP + "0000/BtnGold");
 		Assert.Equal(MonoSingleton<Str>.instance.GetString("SYSTEM_NEEDGOLD"), Boot.Label(MSG + "LabelDesc"));
-		Assert.True(Shown(MSG + "BtnShop"));
+		Assert.True(Boot.Shown(MSG + "BtnShop"));
 		Assert.Equal("5", Boot.Label(GOLD));
-		Assert.True(Shown(APP + "0000/BtnGold"));
+		Assert.True(Boot.Shown(APP + "0000/BtnGold"));
 		List<int> saved = new List<int>();
 		PrefManager.instance.LoadPrefDataHQ(ref saved);
 		Assert.DoesNotContain(10511000, saved);
