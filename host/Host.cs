@@ -53,10 +53,12 @@ public static class Host
 		for (int i = 0; i < go.transform.childCount; i++) yield return go.transform.GetChild(i).gameObject;
 	}
 
-	/// A click on the object at PATH: NGUI sends it the message "OnClick".
+	/// A click on the object at PATH: NGUI sends it the message "OnClick". Where no object has that path, an IMGUI
+	/// button or toggle of that text, drawn in the last frame, is pressed on the next GUI pass.
 	public static string Tap(string path)
 	{
 		GameObject go = Lookup(path);
+		if (go == null && GUI.recordedControls.Contains(path)) { GUI.pressed = path; return "pressed " + path; }
 		if (go == null || !go.activeInHierarchy) return "no active object at " + path;
 		if (!TakesClicks(go)) return "the collider is off at " + path;
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
@@ -97,6 +99,7 @@ public static class Host
 		foreach (GameObject root in Engine.roots) Walk(root, sb, clicks);
 		if (clicks.Count > 0) sb.AppendLine("taps: " + string.Join(" | ", clicks));
 		foreach (string label in GUI.recordedLabels) sb.AppendLine("gui: " + label.Replace("\n", "\\n"));
+		if (GUI.recordedControls.Count > 0) sb.AppendLine("gui taps: " + string.Join(" | ", GUI.recordedControls));
 		return sb.ToString();
 	}
 
@@ -117,21 +120,25 @@ public static class Host
 		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
 		string arg = words.Length > 1 ? words[1].Trim() : "";
+		string[] d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (words[0])
 		{
 			case "tap": System.Console.WriteLine(Tap(arg)); break;
 			case "screen": System.Console.Write(ScreenText()); System.Console.WriteLine("--"); break;
-			case "wait": wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
-			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
-			case "drag":
-				string[] d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				Drag(float.Parse(d[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(d[1], System.Globalization.CultureInfo.InvariantCulture));
-				break;
+			case "wait" when Number(arg, out float seconds): wait(seconds); break;
+			case "key" when Enum.TryParse(arg, true, out KeyCode key) && Enum.IsDefined(key): Input.PressKey(key); break;
+			case "drag" when d.Length == 2 && Number(d[0], out float dx) && Number(d[1], out float dy): Drag(dx, dy); break;
+			case "wait": case "key": case "drag": System.Console.WriteLine("cannot read: " + line); break;
 			case "pause": paused = true; Engine.SendToAll("OnApplicationPause", true); break;
 			case "resume": paused = false; Engine.SendToAll("OnApplicationPause", false); break;
 			case "quit": Engine.SendToAll("OnApplicationQuit"); return false;
 			default: System.Console.WriteLine("unknown command: " + line); break;
 		}
 		return true;
+	}
+
+	static bool Number(string s, out float f)
+	{
+		return float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f);
 	}
 }

@@ -1,5 +1,6 @@
 // The scene table: for each scene that the game loads, the game scripts that the scene holds, on the objects by
-// which the code finds them, and the game scripts that prefabs carry. Nothing in src/ creates these.
+// which the code finds them, how the scene's objects start, and the game scripts that prefabs carry. Nothing in src/
+// creates these.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +19,20 @@ public static class Scenes
 			("CameraManager", new Type[0]),
 			("AdsManager", new[] { typeof(IronSourceManager), typeof(UnityAdsManager) }) } },
 		{ "ResetRelease", new[] { ("ResetRelease", new[] { typeof(ResetRelease) }) } },
+	};
+
+	// scene -> how its objects start, before the scripts' Awake: the Game scene holds hidden what the code finds by
+	// path and only shows on a condition, and its game camera carries NGUI's UI scale at the top of the floors.
+	static readonly Dictionary<string, Action> s_Start = new Dictionary<string, Action>
+	{
+		{ "Game", () =>
+			{
+				foreach (string name in new[] { "TipBox", "Boost", "TutSeq7", "TutSeq8", "TutSeq9", "TutSeq10" })
+					GameObject.Find("UI Root/S_01_UIPanel/Anchor_Top/" + name).SetActive(false);
+				Transform camera = GameObject.Find("CameraManager/Camera_Game").transform;
+				camera.localScale = Vector3.one * (2f / 1280f);
+				camera.localPosition = new Vector3(0f, -1f, 0f);
+			} },
 	};
 
 	static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>
@@ -45,6 +60,7 @@ public static class Scenes
 			int slash = path.IndexOf('/');
 			made.Add(slash < 0 ? new GameObject(path) : GameObject.Find(path));
 		}
+		if (s_Start.TryGetValue(scene, out Action start)) start();
 		for (int i = 0; i < objects.Length; i++)
 			foreach (Type t in objects[i].scripts) made[i].AddComponent(t);
 	}

@@ -130,9 +130,10 @@ public class Console : MonoBehaviour
 		
 		if (GUILayout.Button(clearLabel))
 		{
-			// Only the raw list is cleared. The collapse counts are rebuilt from it on the next
-			// pass.
+			// The collapse counts go too: with no logs left, the next pass has nothing to rebuild
+			// them from.
 			logs.Clear();
+			collapseLog.Clear();
 		}
 
 

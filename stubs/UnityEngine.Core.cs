@@ -414,6 +414,7 @@ namespace UnityEngine
 						}
 				Broadcast("LateUpdate");
 				GUI.recordedLabels.Clear();
+				GUI.recordedControls.Clear();
 				Broadcast("OnGUI");
 				foreach (KeyValuePair<Object, float> d in s_DestroyQueue.ToArray())
 					if (d.Value <= Time.time) { s_DestroyQueue.Remove(d); DestroyNow(d.Key); }

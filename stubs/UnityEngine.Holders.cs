@@ -215,6 +215,16 @@ namespace UnityEngine
         public delegate void WindowFunction(int id);
         // Text of each Label this frame; the engine clears it before the OnGUI pass.
         public static readonly List<string> recordedLabels = new List<string>();
+        // Text of each Button and Toggle this frame, and the one that the host presses on the next GUI pass.
+        public static readonly List<string> recordedControls = new List<string>();
+        public static string pressed;
+        internal static bool Press(GUIContent content)
+        {
+            recordedControls.Add(content.text);
+            if (pressed != content.text) return false;
+            pressed = null;
+            return true;
+        }
         public static Color color = Color.white;
         public static Color contentColor = Color.white;
         public static void Label(Rect position, string text) { recordedLabels.Add(text); }
@@ -229,8 +239,8 @@ namespace UnityEngine
             return screenRect;
         }
         public static void Label(string text, params GUILayoutOption[] options) { GUI.recordedLabels.Add(text); }
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) => false;
-        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) => value;
+        public static bool Button(GUIContent content, params GUILayoutOption[] options) => GUI.Press(content);
+        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) => GUI.Press(content) != value;
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) => scrollPosition;
         public static void EndScrollView() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }

@@ -162,6 +162,8 @@ public class PeopleTests
 		Boot.NewSave();
 		Boot.ToGame();
 		Str str = MonoSingleton<Str>.instance;
+		Assert.StartsWith("no active object", Host.Tap(TOP + "TipBox"));
+		Assert.Equal(1, MonoSingleton<WorldManager>.instance.GetTutSeq());
 		Assert.Equal(str.GetString("TUTORIAL_1"), Boot.Label("TutMsgBox(Clone)/Window/LabelDesc"));
 		Host.Tap("TutMsgBox(Clone)/Window/BtnOK");
 		Assert.Equal(2, PrefManager.instance.LoadTutSeq());

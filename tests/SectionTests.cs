@@ -189,9 +189,10 @@ public class SectionTests
 		Transform tf = cam.transform;
 		Host.Drag(0, -6000);   // finger up: against the top limit
 		Assert.Equal(-1f, tf.localPosition.y);
-		Host.Drag(0, 2000);
+		Host.Drag(0, 6000);    // far past the last floor: against the lower limit
 		float y = tf.localPosition.y;
-		Assert.True(y < -1f && y >= cam.GetMinPosY());
+		Assert.Equal(cam.GetMinPosY(), y);
+		Assert.InRange(y, -2.5f, -1.5f);
 
 		Tap(Floor0 + "Index01");
 		Host.Drag(0, -6000);
