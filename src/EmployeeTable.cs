@@ -169,7 +169,7 @@ public class EmployeeTable : CsvParser
         var enumerator = dicEmployeeTable.GetEnumerator();
         while (enumerator.MoveNext())
         {
-            if (enumerator.Current.Value.employee_duty == (EMPLOYEE_TYPE)unlockdeptcode)
+            if (enumerator.Current.Value.employee_unlock_dept_code == unlockdeptcode)
             {
                 str = enumerator.Current.Value.employee_str_duty;
             }

@@ -284,7 +284,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 
 		if(Time.time - m_StartTime >= 0.9f)
 		{
-			m_Energy -= Mathf.Min(1, Mathf.FloorToInt(Time.time - m_StartTime));
+			m_Energy -= Mathf.Min(1, Mathf.CeilToInt(Time.time - m_StartTime));
 			m_StartTime = Time.time;
 	
 			SetVipEnergy(m_Energy);

@@ -110,6 +110,7 @@ public class People_Dog : People
 				{
 					m_DestShopCode = shopData.section_numcode;
 					Walk();
+					return;
 				}
 				else
 				{

@@ -93,9 +93,8 @@ public class People_Normal : People {
 				if( 0 < shopData.section_numcode)
 				{
 					m_DestShopCode = shopData.section_numcode;
-					// The recursive Walk draws a new target but does not return, so this call then
-					// goes on to tween toward the shop it just chose.
 					Walk();
+					return;
 				}
 				else
 				{

@@ -112,6 +112,7 @@ public class People_Vip : People {
 				{
 					m_DestShopCode = dataShopInfo.section_numcode;
 					Walk();
+					return;
 				}
 				else
 				{

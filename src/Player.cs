@@ -1484,10 +1484,10 @@ public class Player
                     game.GetSectionManager().UpdateStar(indexFloor, m_Section_numcode);
                 }
             }
+            SaveFloorShopData(indexFloor);
         }
 
         UpdateSP();
-        SaveFloorShopData(indexFloor);
     }
 
     /// <summary>
@@ -1525,9 +1525,9 @@ public class Player
                     m_DataFloorShop[indexFloor].m_DataShopInfo[i].SetInstallTime(time);
                 }
             }
+            SaveFloorShopData(indexFloor);
         }
         UpdateSP();
-        SaveFloorShopData(indexFloor);
     }
 
     public void SetDataShopReduceTime(int m_Section_numcode, double time)
@@ -1542,8 +1542,8 @@ public class Player
                     m_DataFloorShop[indexFloor].m_DataShopInfo[i].SetInstallTime(time);
                 }
             }
+            SaveFloorShopData(indexFloor);
         }
-        SaveFloorShopData(indexFloor);
     }
 
     /// <summary>

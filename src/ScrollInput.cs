@@ -53,6 +53,7 @@ public class ScrollInput : MonoBehaviour
         {
             startPress = true;
             lastTouchPosition = Input.mousePosition;
+            m_Mouse.pos = lastTouchPosition;
         }
         else if (Input.GetMouseButton(0))
         {

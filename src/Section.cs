@@ -938,6 +938,7 @@ public class Section : MonoBehaviour
         if (marketing && !b_isMarketing)
         {
             b_isMarketing = true;
+            m_SpriteBack.color = Vector4.one;
         }
         else if (marketing)
         {
@@ -1010,7 +1011,7 @@ public class Section : MonoBehaviour
             MonoSingleton<WorldManager>.instance.m_Player.SetTotalMoney(m_SectionMoney , true , true);
 
 			{
-                double remainMoney = m_SectionMoney;
+                double remainMoney = Math.Min(m_SectionMoney, int.MaxValue);
 
                 // Splits money into coin tiers, then each tier count is divided by 3.34 and
                 // rounded up, so about one coin for every 3.34 units. Example: 254,300 -> 2x100000
@@ -1155,7 +1156,7 @@ public class Section : MonoBehaviour
             MonoSingleton<WorldManager>.instance.m_Player.SetTotalMoney(m_SectionMoney , true , true);
             
             {
-                double remainMoney = m_SectionMoney;
+                double remainMoney = Math.Min(m_SectionMoney, int.MaxValue);
 
                 int cnt100000 = (int)remainMoney / 100000;
                 remainMoney -= (100000 * cnt100000);

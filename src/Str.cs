@@ -128,6 +128,7 @@ public class Str : MonoSingleton<Str> {
 				if(t.ContainsKey(kv.Key)) {
 					//중복
 					Debug.LogError ("InitAddStringList Contains= " + kv.Key);
+					continue;
 				}
 
 				// 영어

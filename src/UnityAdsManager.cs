@@ -69,7 +69,7 @@ public class UnityAdsManager : MonoBehaviour
     public void ShowRewardAd( REWARD_TYPE rewardType )
     {
         Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurSceneName());
-        // Section production is paused before the ad is shown.
+        // Marks the app pause that the ad brings, so coming back from it offers no idle cash.
         game.GetSectionManager().SetAdsPause(true);
         game = null;
 

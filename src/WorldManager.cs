@@ -444,7 +444,7 @@ public class WorldManager : MonoSingleton<WorldManager> {
 	void LateUpdate() {
 		#if UNITY_ANDROID || UNITY_WINPHONE
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WindowsEditor) {
-			if ( Input.GetKeyUp(KeyCode.Escape)) {
+			if (m_SceneList != null && Input.GetKeyUp(KeyCode.Escape)) {
 				m_SceneList[m_CurSceneType].InputAndroidEscape();
 			}
 		}

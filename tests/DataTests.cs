@@ -33,6 +33,9 @@ public class DataTests
 		finally { Application.logMessageReceived -= onLog; }
 		Assert.Empty(errors);
 		Assert.Equal("Tap to start", Str.instance.GetString("SYSTEM_START"));
+		Str.instance.m_TextTable = new TextSectionTable("[Csv]/t_str_system_0_System.csv");
+		Str.instance.InitAddStringList();   // ids that are already there keep their first text
+		Assert.Equal("Tap to start", Str.instance.GetString("SYSTEM_START"));
 
 		BasicDataManager data = MonoSingleton<WorldManager>.instance.m_DataManager;
 		Assert.True(data.m_EmployeeTable.GetData(10000000, out _));

@@ -79,6 +79,9 @@ public class PeopleTests
 		ToStore(1);
 		Assert.True(Host.StepUntil(() => Host.Lookup(VIP_BUTTON).activeInHierarchy, 20f), "no VIP button");
 		Assert.Equal(System.GetDefCsi() - System.GetCsiVipDropNum(), int.Parse(Boot.Label(TOP + "Satisfaction/Label")));
+		int energy = MonoSingleton<PeopleManager>.instance.GetVipEnergy();
+		Host.Wait(3f);   // a point a second while the VIP walks
+		Assert.InRange(energy - MonoSingleton<PeopleManager>.instance.GetVipEnergy(), 2, 3);
 		Transform cam = UnityEngine.Object.FindObjectOfType<Game>().GetCameraManager().GetCamera(CAMERATYPE.TYPE_GAME).transform;
 		float camY = cam.position.y;
 		Host.Tap(VIP_BUTTON);

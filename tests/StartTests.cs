@@ -52,9 +52,19 @@ public class StartTests
 	}
 
 	[Fact]
-	public void BackKeyDoesNothingEarlyInTheTutorial()
+	public void BackKeyDoesNothingBeforeTheScenesAreBuiltOrEarlyInTheTutorial()
 	{
 		Boot.NewSave();
+		Host.Start();
+		Assert.True(Host.StepUntil(() => UnityEngine.Object.FindObjectOfType<WorldManager>() != null, 30f));
+		int exceptions = 0;
+		Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) exceptions++; };
+		Application.logMessageReceived += onLog;
+		Input.PressKey(KeyCode.Escape);
+		Host.Step(3);
+		Application.logMessageReceived -= onLog;
+		Assert.Equal(0, exceptions);
+
 		Boot.ToGame();
 		Input.PressKey(KeyCode.Escape);
 		Host.Step(3);
