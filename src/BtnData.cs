@@ -28,7 +28,7 @@ public class BtnData
 		this.myTF 		= myTF;
 		this.sprite		= sprite;
 
-		spriteName		= sprite.name;
+		spriteName		= sprite.spriteName;
 
 		OnOffBtn(true);
 	}
@@ -69,13 +69,13 @@ public class BtnData
 		{
 			if( false == b)
 			{
-				// Renaming the sprite swaps in the gray look; the name saved by BtnDataSprite is
-				// put back when b is true.
-				sprite.name = "01_button10";	// gray Sprite name
+				// Switching the sprite name swaps in the gray look; the name saved by BtnDataSprite
+				// is put back when b is true.
+				sprite.spriteName = "01_button10";	// gray Sprite name
 			}
 			else
 			{
-				sprite.name = spriteName;
+				sprite.spriteName = spriteName;
 			}
 		}
 	}

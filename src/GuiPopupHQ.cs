@@ -458,7 +458,8 @@ public class GuiPopupHQ : MonoBehaviour {
     }
 
     public void MsgCallBackInstance(MSGBOX_TYPE type, bool isYes) {
-        if (isYes) {
+        // An upgrade that the timer finished while the box was open has cleared m_UpgrageTime.
+        if (isYes && m_UpgrageTime > 0) {
             // The gold ticket cost is the value RemainTiming last wrote to the button, so it
             // follows the remaining time at the moment of confirming.
             int needGt = m_BtnSection[BTN_NAME.BtnInstance].GetPoint();
@@ -511,18 +512,17 @@ public class GuiPopupHQ : MonoBehaviour {
         MonoSingleton<SoundManager>.instance.Play(CLIP_NAME.TOUCH);
 
         Util.DirOnClickUI(obj, 0.3f);
-        // Gold tickets are processed before the confirmation box appears. MsgCallBackAdd only adds
-        // the section.
-        int needGoldTicket = MonoSingleton<WorldManager>.instance.m_DataManager.m_SystemTable.GetExpandGoldTicket();
-        if (!MonoSingleton<WorldManager>.instance.m_Player.ProcessNeedGoldTicket(needGoldTicket)) {
-            return;
-        }
-
+        // Gold tickets are processed only once the player confirms, in MsgCallBackAdd.
         MonoSingleton<MessageBox>.instance.CreateMgsBox(MonoSingleton<Str>.instance.Get("HQ_popup_upgrade_check_title"), MonoSingleton<Str>.instance.Get("HQ_popup_addspace_check"), MSGBOX_TYPE.YESNO, MsgCallBackAdd);
     }
 
     public void MsgCallBackAdd(MSGBOX_TYPE type, bool isYes) {
         if (isYes) {
+            int needGoldTicket = MonoSingleton<WorldManager>.instance.m_DataManager.m_SystemTable.GetExpandGoldTicket();
+            if (!MonoSingleton<WorldManager>.instance.m_Player.ProcessNeedGoldTicket(needGoldTicket)) {
+                return;
+            }
+
             m_GuiManager_Game.m_Game.AddSection();
             SetAllLabel();
             SetAllSprite();

@@ -308,13 +308,14 @@ public class GuiPopupSales : MonoBehaviour
 		}
 		else
 		{
-			// New items are added to the pool but m_ListIndex is not advanced, so this branch is
-			// only reached after the pool is used up.
+			// New items are added to the pool and m_ListIndex is advanced past them, so this
+			// branch is only reached after the pool is used up.
 			GameObject go = Instantiate(res) as GameObject;
 			go.transform.parent = m_Grid.transform;
 			go.transform.localScale = Vector3.one;
 			tempItem = go.AddComponent<ItemSaleStaff>();
 			m_ListItemSaleStaff.Add(tempItem);
+			m_ListIndex++;
 			tempItem.Init(this);
 		}
 

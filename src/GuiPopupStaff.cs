@@ -474,14 +474,15 @@ public class GuiPopupStaff : MonoBehaviour
 
         if (EMPLOYEE_POSITION.SALES == data.employee_position)
         {
-            // Removing while indexing forward skips the element that moves into slot i. Two
-            // adjacent entries with the same code are therefore not both removed in one pass.
+            // After a removal i steps back, so the element that moves into slot i is checked too
+            // and adjacent entries with the same code are all removed in one pass.
             for (int i = 0; i < m_ListSales.Count; ++i)
             {
                 if (m_ListSales[i].GetStaffCode() == dataStaff.GetStaffCode())
                 {
                     m_DicPool[TAB_TYPE.SALES].Fire(m_ListSales[i]);
                     m_ListSales.Remove(m_ListSales[i]);
+                    --i;
                 }
 
                 m_DicPool[TAB_TYPE.SALES].UpdateScroll();

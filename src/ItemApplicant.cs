@@ -230,6 +230,7 @@ SPRITE_ICON=0}
         SetActiveItem(true);
         if (m_PoolApplicant.GetIsActive())
         {
+            StopCoroutine("Recruiting");
             StartCoroutine("Recruiting");
         }
     }

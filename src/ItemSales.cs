@@ -93,6 +93,7 @@ public class ItemSales : MonoBehaviour
         m_DicSprite[SPRITETYPE.S_TIME_TIMER].gameObject.SetActive(false);
         m_DicSprite[SPRITETYPE.S_TIME].gameObject.SetActive(false);
         m_DicSprite[SPRITETYPE.SPRITE_EXPIRE].gameObject.SetActive(false);
+        m_DicLabel[LABELTYPE.TIME].gameObject.SetActive(false);
 
         OnOffItem(true);
 

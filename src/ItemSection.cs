@@ -74,7 +74,7 @@ public class ItemSection : MonoBehaviour
 
     private void InitButton()
     {
-        UIEventListener tempEvent = transform.Find("BtnAdd").gameObject.AddComponent<UIEventListener>();
+        UIEventListener tempEvent = UIEventListener.Get(transform.Find("BtnAdd").gameObject);
         tempEvent.onClick = OnClickAdd;
     }
 

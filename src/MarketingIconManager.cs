@@ -38,10 +38,12 @@ public class MarketingIconManager : UnityEngine.MonoBehaviour
 
 	public void InitMarketingIconManager()
 	{
-		// Null checks make repeated initialisation safe; m_IconData keeps its entries on later
-		// calls.
+		// Null checks make repeated initialisation safe; icons from an earlier call go back to the
+		// pool before the saved promotions are loaded again.
 		if(m_ResIcon == null)	m_ResIcon = IconObj;
 		if(m_IconData == null)	m_IconData = new List<IconData>();
+		for (int i = 0; i < m_IconData.Count; ++i)	ObjectPool.instance.PushToPool(m_ResIcon, m_IconData[i].m_Icon);
+		m_IconData.Clear();
 
 		m_Game = (Game)WorldManager.instance.GetCurSceneName();
 

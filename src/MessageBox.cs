@@ -259,8 +259,8 @@ public class MessageBox : MonoSingleton<MessageBox> {
 		if (m_CallBackFunc != null)
 		{
 			WorldManager.instance.PopBackFunc();
-			m_CallBackFunc(MSGBOX_TYPE.YESNO, false);
 			OnOffMsgBox(false);
+			m_CallBackFunc(MSGBOX_TYPE.YESNO, false);
 		}
 	}
 	

@@ -102,6 +102,8 @@ public class PoolApplicant : PoolBase
 			// collected.
 			if(!refreshItemApplicant.Contains(m_ReadyObjects[i]) && refreshItemApplicant.Count <= UpdateMaxApplicant())
 				refreshItemApplicant.Add(m_ReadyObjects[i]);
+			else
+				m_ReadyObjects[i].SetActiveItem(false);
 		}
 		// Both source lists are emptied here. The items survive only through refreshItemApplicant,
 		// which puts them back into m_ReadyObjects below.
@@ -112,6 +114,8 @@ public class PoolApplicant : PoolBase
 		{
 			if(!refreshItemApplicant.Contains(m_ListApplicantObjects[i]) && refreshItemApplicant.Count <= UpdateMaxApplicant())
 				refreshItemApplicant.Add(m_ListApplicantObjects[i]);
+			else
+				m_ListApplicantObjects[i].SetActiveItem(false);
 		}
 		m_ListApplicantObjects.RemoveRange(0, m_ListApplicantObjects.Count);
 
@@ -475,6 +479,7 @@ public class PoolApplicant : PoolBase
 			{
 				AddReadyObject(m_ListApplicantObjects[i]);
 				RemovedList(m_ListApplicantObjects[i]);
+				i--;
 				UpdateScroll();
 			}
 		}

@@ -194,12 +194,12 @@ public class ScreenOut : MonoSingleton<ScreenOut> {
 				break;
 			case SCREEN_OUT_TYPE.SCREEN_BLACK_SLIDE_LEFT:
 				// 페이드 아웃 시간 시설
-				m_playTime = (fTime > 0) ? fTime : BASE_PLAY_TIME;
+				m_playTime = (fTime > 0) ? fTime : BASE_SLIDE_TIME;
 				ScreenSlideLeftOut(Color.black);
 				break;
 			case SCREEN_OUT_TYPE.SCREEN_WHITE_SLIDE_LEFT:
 				// 페이드 아웃 시간 시설
-				m_playTime = (fTime > 0) ? fTime : BASE_PLAY_TIME;
+				m_playTime = (fTime > 0) ? fTime : BASE_SLIDE_TIME;
 				ScreenSlideLeftOut(Color.white);
 				break;
 			case SCREEN_OUT_TYPE.SCREEN_CURTAIN:
@@ -213,9 +213,9 @@ public class ScreenOut : MonoSingleton<ScreenOut> {
 				} else {
 					float animlen = m_playTime = m_pObjectFade.GetComponent<Animation> ()[m_pObjectFade.name + "_close"].length;
 					// The clip is sped up so it ends CURTAIN_DELAY_TIME before fTime: with a 1 s
-					// clip and fTime 0.7, speed is 0.5 / 1 = 0.5... wait, (0.7 - 0.2) / 1 = 0.5,
-					// so the clip plays over 2 s; with fTime 1.2 it runs at speed 1.
-					m_pObjectFade.GetComponent<Animation> ()[m_pObjectFade.name + "_close"].speed = (fTime-CURTAIN_DELAY_TIME) / (animlen);
+					// clip and fTime 0.7, speed is 1 / (0.7 - 0.2) = 2, so the clip plays over
+					// 0.5 s; with fTime 1.2 it runs at speed 1.
+					m_pObjectFade.GetComponent<Animation> ()[m_pObjectFade.name + "_close"].speed = (animlen) / (fTime-CURTAIN_DELAY_TIME);
 					m_playTime = fTime;
 				}
 
@@ -237,6 +237,9 @@ public class ScreenOut : MonoSingleton<ScreenOut> {
 				m_screenSprite.gameObject.SetActive (false);
 
 				m_playTime = 1.5f;
+				break;
+			default:
+				m_playTime = 0;
 				break;
 		}
 		// 시간을 리턴
@@ -268,7 +271,7 @@ public class ScreenOut : MonoSingleton<ScreenOut> {
 					m_playTime = m_pObjectFade.GetComponent<Animation> ()[m_pObjectFade.name + "_open"].length + CURTAIN_DELAY_TIME;
 				} else {
 					float animlen = m_playTime = m_pObjectFade.GetComponent<Animation> ()[m_pObjectFade.name + "_open"].length;
-					m_pObjectFade.GetComponent<Animation> ()[m_pObjectFade.name + "_open"].speed = (fTime-CURTAIN_DELAY_TIME) / (animlen);
+					m_pObjectFade.GetComponent<Animation> ()[m_pObjectFade.name + "_open"].speed = (animlen) / (fTime-CURTAIN_DELAY_TIME);
 					m_playTime = fTime;
 				}
 				m_pObjectFade.GetComponent < Animation > ().Play (m_pObjectFade.name + "_open");
@@ -291,7 +294,7 @@ public class ScreenOut : MonoSingleton<ScreenOut> {
 				StartCoroutine ("OnDeleteFade", m_playTime);
 				break;
 			default:
-				SetActive (false);
+				ScreenInCompleteCB ();
 				break;
 		}
 		// Reset so a later StartScreenIn without a new out takes the SCREEN_NONE path.

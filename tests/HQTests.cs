@@ -69,7 +69,7 @@ public class HQTests
 	}
 
 	[Fact]
-	public void UpgradeWhoseSavedTimeRanOutCompletesFreeAtStart()
+	public void UpgradeWhoseTimeRunsOutCompletesFreeOnceAtStartOrUnderAnOpenFinishNowBox()
 	{
 		Boot.NewSave();
 		BootWithSection(Util.GetNowUnixTimeInt() - 31); // level 1's timer is 30 s
@@ -78,6 +78,19 @@ public class HQTests
 		Assert.Equal(0, PrefManager.instance.LoadPrefHQStartTime());
 		Assert.Equal(50d, Boot.Player.GetGoldTicket());
 		Assert.Equal(2000d, Boot.Player.GetTotalMoney());
+		Assert.Equal(3, Boot.Player.GetDataFloorCount());
+
+		Boot.NewSave();
+		BootWithSection(Util.GetNowUnixTimeInt() - 28);
+		Host.Tap(Bottom + "Btn01");
+		Host.Tap(W + "BtnSection/BtnInstance");
+		// The timer reads the clock, so its last second ends in real time, under the open box.
+		for (int i = 0; i < 40 && SavedLevel() == 1; i++) { System.Threading.Thread.Sleep(100); Host.Step(); }
+		Assert.Equal(2, SavedLevel());
+		Assert.StartsWith("tapped", Host.Tap("MsgBox(Clone)/Window/BtnYes"));
+		Host.Step();
+		Assert.Equal(2, SavedLevel());
+		Assert.Equal(50d, Boot.Player.GetGoldTicket());
 		Assert.Equal(3, Boot.Player.GetDataFloorCount());
 	}
 

@@ -198,7 +198,7 @@ public class StaffTests
 	}
 
 	[Fact]
-	public void AssigningFreeStaffToAFloorSlotRaisesItsPpmAndWithNoOneFreeLeadsToHiring()
+	public void TheSlotListsEveryFreeStaffAssigningOneRaisesItsPpmAndWithNoOneFreeLeadsToHiring()
 	{
 		Start(Util.GetNowUnixTimeInt(), onFloor: false);
 		Assert.Equal(0, Boot.Player.GetAddTotalStaffPPM(0, 0));
@@ -216,6 +216,23 @@ public class StaffTests
 		Assert.True(Boot.Shown(SALES_POPUP + "Back/BtnEmployee"));
 		Tap(SALES_POPUP + "Back/BtnEmployee");
 		Assert.True(Boot.Shown(STAFF + "App/BtnFresh"));
+
+		// More free staff than the list's pool of 20 are all listed.
+		Boot.NewSave();
+		Boot.ToGame(() =>
+		{
+			PrefManager.instance.SaveTutSeq(19);
+			Boot.SaveFloors(2, Util.GetNowUnixTimeInt(), (0, 0, 11001, 0));
+			List<PrefStaff> free = new List<PrefStaff>();
+			for (int i = 0; i < 22; i++) free.Add(new PrefStaff { staffCodes = SALES_STAFF, time = Util.GetNowUnixTimeInt(), isActive = true });
+			PrefManager.instance.SavePrefDataStaff(free);
+		});
+		Tap(SLOT0);
+		Host.Wait(1f);   // a card a frame
+		Transform grid = Host.Lookup(SALES_POPUP + "ScrollSection/ScrollSaleView/Grid").transform;
+		int shown = 0;
+		for (int i = 0; i < grid.childCount; i++) if (grid.GetChild(i).gameObject.activeSelf) shown++;
+		Assert.Equal(22, shown);
 	}
 
 	[Fact]
