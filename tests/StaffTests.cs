@@ -25,9 +25,10 @@ public class StaffTests
 		return data;
 	}
 
-	/// Past the tutorial, with an open Fresh Produce shop (11001) on floor 0. With staffStart set, a sales staff
-	/// member hired at that Unix time, on floor 0's first slot when onFloor. A gold count replaces the new game's.
-	static Game Start(int? staffStart = null, bool onFloor = true, double gold = -1, int level = 1)
+	/// Past the tutorial, with an open Fresh Produce shop (11001) on floor 0. With staffStart set, count sales staff
+	/// members hired at that Unix time, on floor 0's first slot when onFloor (with a count of 1). A gold count replaces
+	/// the new game's.
+	static Game Start(int? staffStart = null, bool onFloor = true, double gold = -1, int level = 1, int count = 1)
 	{
 		Boot.NewSave();
 		return Boot.ToGame(() =>
@@ -38,7 +39,7 @@ public class StaffTests
 			if (gold >= 0) pm.SavePrefGameInit(new GameInit { level = level, money = 200, goldTicket = gold });
 			if (staffStart == null) return;
 			PrefStaff staff = new PrefStaff { staffCodes = SALES_STAFF, time = staffStart.Value, isUsed = onFloor, isActive = true };
-			pm.SavePrefDataStaff(new List<PrefStaff> { staff });
+			pm.SavePrefDataStaff(new List<PrefStaff>(System.Linq.Enumerable.Repeat(staff, count)));
 			PrefStaff none = new PrefStaff { staffCodes = -1 };
 			if (onFloor) pm.SavePrefFloorStaff(new List<PrefFloorStaff> { new PrefFloorStaff { m_DataStaffs = new[] { staff, none, none, none } } });
 		});
@@ -218,15 +219,7 @@ public class StaffTests
 		Assert.True(Boot.Shown(STAFF + "App/BtnFresh"));
 
 		// More free staff than the list's pool of 20 are all listed.
-		Boot.NewSave();
-		Boot.ToGame(() =>
-		{
-			PrefManager.instance.SaveTutSeq(19);
-			Boot.SaveFloors(2, Util.GetNowUnixTimeInt(), (0, 0, 11001, 0));
-			List<PrefStaff> free = new List<PrefStaff>();
-			for (int i = 0; i < 22; i++) free.Add(new PrefStaff { staffCodes = SALES_STAFF, time = Util.GetNowUnixTimeInt(), isActive = true });
-			PrefManager.instance.SavePrefDataStaff(free);
-		});
+		Start(Util.GetNowUnixTimeInt(), onFloor: false, count: 22);
 		Tap(SLOT0);
 		Host.Wait(1f);   // a card a frame
 		Transform grid = Host.Lookup(SALES_POPUP + "ScrollSection/ScrollSaleView/Grid").transform;
