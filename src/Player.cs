@@ -622,12 +622,12 @@ public class Player
     }
 
     public int GetAllIndexMax() {
-        double spacePPM = 0;
+        double spaceMax = 0;
         for (int i = 0; i < m_DataFloorShop.Count; i++) {
-            spacePPM += GetTotalMax(i);
+            spaceMax += GetTotalMax(i);
         }
 
-        return (int)spacePPM;
+        return (int)spaceMax;
     }
 
     /// <summary>
@@ -678,16 +678,16 @@ public class Player
         listSaveFloorStaff.Clear();
 
         for (int i = 0; i < m_DataFloorShop.Count; i++) {
-            PrefFloorStaff floorShop = new PrefFloorStaff();
-            floorShop.m_DataStaffs = new PrefStaff[m_DataFloorShop[i].m_DataStaffs.Length];
+            PrefFloorStaff floorStaff = new PrefFloorStaff();
+            floorStaff.m_DataStaffs = new PrefStaff[m_DataFloorShop[i].m_DataStaffs.Length];
             for (int ii = 0; ii < m_DataFloorShop[i].m_DataStaffs.Length; ii++) {
-                floorShop.m_DataStaffs[ii].isUsed = m_DataFloorShop[i].m_DataStaffs[ii].GetUsed();
-                floorShop.m_DataStaffs[ii].staffCodes = m_DataFloorShop[i].m_DataStaffs[ii].GetStaffCode();
-                floorShop.m_DataStaffs[ii].time = m_DataFloorShop[i].m_DataStaffs[ii].GetTime();
-                floorShop.m_DataStaffs[ii].isActive = m_DataFloorShop[i].m_DataStaffs[ii].GetActive();
+                floorStaff.m_DataStaffs[ii].isUsed = m_DataFloorShop[i].m_DataStaffs[ii].GetUsed();
+                floorStaff.m_DataStaffs[ii].staffCodes = m_DataFloorShop[i].m_DataStaffs[ii].GetStaffCode();
+                floorStaff.m_DataStaffs[ii].time = m_DataFloorShop[i].m_DataStaffs[ii].GetTime();
+                floorStaff.m_DataStaffs[ii].isActive = m_DataFloorShop[i].m_DataStaffs[ii].GetActive();
             }
 
-            listSaveFloorStaff.Add(floorShop);
+            listSaveFloorStaff.Add(floorStaff);
         }
     }
 
@@ -733,16 +733,16 @@ public class Player
             SaveFloorStaffData();
             return;
         }
-        PrefFloorStaff floorShop = new PrefFloorStaff();
-        floorShop.m_DataStaffs = new PrefStaff[m_DataFloorShop[floorIndex].m_DataStaffs.Length];
+        PrefFloorStaff floorStaff = new PrefFloorStaff();
+        floorStaff.m_DataStaffs = new PrefStaff[m_DataFloorShop[floorIndex].m_DataStaffs.Length];
         for (int i = 0; i < m_DataFloorShop[floorIndex].m_DataStaffs.Length; i++) {
-            floorShop.m_DataStaffs[i].isUsed = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetUsed();
-            floorShop.m_DataStaffs[i].staffCodes = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetStaffCode();
-            floorShop.m_DataStaffs[i].time = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetTime();
-            floorShop.m_DataStaffs[i].isActive = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetActive();
+            floorStaff.m_DataStaffs[i].isUsed = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetUsed();
+            floorStaff.m_DataStaffs[i].staffCodes = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetStaffCode();
+            floorStaff.m_DataStaffs[i].time = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetTime();
+            floorStaff.m_DataStaffs[i].isActive = m_DataFloorShop[floorIndex].m_DataStaffs[i].GetActive();
         }
         listSaveFloorStaff.RemoveAt(floorIndex);
-        listSaveFloorStaff.Insert(floorIndex, floorShop);
+        listSaveFloorStaff.Insert(floorIndex, floorStaff);
         PrefManager.instance.SavePrefFloorStaff(listSaveFloorStaff);
     }
 
@@ -1030,8 +1030,7 @@ public class Player
             {
                 Game game2 = (Game)WorldManager.instance.GetCurSceneName();
 
-                int tempIndex = WorldManager.instance.m_Player.GetIndexFloor(maketInfo.marketingNumber);
-                game2.GetSectionManager().UpgradeGainMoney(tempIndex);
+                game2.GetSectionManager().UpgradeGainMoney(WorldManager.instance.m_Player.GetIndexFloor(maketInfo.marketingNumber));
             }
 
             game.GetSectionManager().UpdateCashBar();
@@ -1179,11 +1178,11 @@ public class Player
         DataShopInfo upgradeshopInfo = GetDataShopInfo(indexFloor, indexShop);
         RemoveSaveMarketing(upgradeshopInfo.section_numcode);
 
-        DataShopInfo[] upgradeShopInfo = m_DataFloorShop[indexFloor].m_DataShopInfo;
-        for (int i = 0; i < upgradeShopInfo.Length; i++) {
+        DataShopInfo[] floorShopInfos = m_DataFloorShop[indexFloor].m_DataShopInfo;
+        for (int i = 0; i < floorShopInfos.Length; i++) {
             // The level is compared before any slot is changed, so all matching slots move from
             // the same starting level.
-            if (upgradeShopInfo[i].section_numcode == upgradeshopInfo.section_numcode && upgradeShopInfo[i].sectionLevel == upgradeshopInfo.sectionLevel && upgradeShopInfo[i].startIndex == upgradeshopInfo.startIndex) {
+            if (floorShopInfos[i].section_numcode == upgradeshopInfo.section_numcode && floorShopInfos[i].sectionLevel == upgradeshopInfo.sectionLevel && floorShopInfos[i].startIndex == upgradeshopInfo.startIndex) {
                 getList.Add(i);
             }
         }
@@ -1880,9 +1879,9 @@ public class Player
     {
         if (isYes)
         {
-            Game game1 = (Game)WorldManager.instance.GetCurSceneName();
-            game1.ClosePopup();
-            game1.GetGuiManagerGame().m_GuiGameBottom.OnClickMarket(null);
+            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            game.ClosePopup();
+            game.GetGuiManagerGame().m_GuiGameBottom.OnClickMarket(null);
         }
         else
         {
@@ -1893,9 +1892,9 @@ public class Player
     {
         if (isYes)
         {
-            Game game1 = (Game)WorldManager.instance.GetCurSceneName();
-            game1.ClosePopup();
-            game1.GetGuiManagerGame().m_GuiGameBottom.OnClickPayShop(null);
+            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            game.ClosePopup();
+            game.GetGuiManagerGame().m_GuiGameBottom.OnClickPayShop(null);
         }
         else
         {
@@ -1970,8 +1969,7 @@ public class Player
         {
             for (int i = 0; i < m_DataMarketing.Count; i++)
             {
-                PrefMarketingInfo tem = m_DataMarketing[i];
-                if (tem.marketingNumber.Equals(info.marketingNumber))
+                if (m_DataMarketing[i].marketingNumber.Equals(info.marketingNumber))
                 {
                     isInit = true;
                     game.GetMarketingIconManager().RemoveMarketingIcon(m_DataMarketing[i].marketingIndex, m_DataMarketing[i].marketingNumber);
@@ -1994,8 +1992,7 @@ public class Player
         {
             Game game1 = (Game)WorldManager.instance.GetCurSceneName();
 
-            int tempIndex = WorldManager.instance.m_Player.GetIndexFloor(info.marketingNumber);
-            game1.GetSectionManager().UpgradeGainMoney(tempIndex);
+            game1.GetSectionManager().UpgradeGainMoney(WorldManager.instance.m_Player.GetIndexFloor(info.marketingNumber));
         }
     }
 
@@ -2009,14 +2006,11 @@ public class Player
 
         for (int i = 0; i < m_DataMarketing.Count; i++)
         {
-            PrefMarketingInfo data1 = m_DataMarketing[i];
-            if (data1.marketingIndex.Equals(info.marketingIndex))
+            if (m_DataMarketing[i].marketingIndex.Equals(info.marketingIndex))
             {
-                PrefMarketingInfo data2 = m_DataMarketing[i];
-                if (data2.marketingNumber.Equals(info.marketingNumber))
+                if (m_DataMarketing[i].marketingNumber.Equals(info.marketingNumber))
                 {
-                    PrefMarketingInfo data3 = m_DataMarketing[i];
-                    if (data3.endTime.Equals(info.endTime))
+                    if (m_DataMarketing[i].endTime.Equals(info.endTime))
                     {
                         getIndex = i;
 
@@ -2024,8 +2018,7 @@ public class Player
                         {
                             Game game = (Game)WorldManager.instance.GetCurSceneName();
 
-                            int tempIndex = WorldManager.instance.m_Player.GetIndexFloor(info.marketingNumber);
-                            game.GetSectionManager().UpgradeGainMoney(tempIndex);
+                            game.GetSectionManager().UpgradeGainMoney(WorldManager.instance.m_Player.GetIndexFloor(info.marketingNumber));
                         }
                         
                         break;
