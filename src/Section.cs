@@ -675,7 +675,7 @@ public class Section : MonoBehaviour
 
                 // Bonus factor is 1 + (empty share)^2. Example: max 1000, gain 250 -> empty share
                 // 0.75, factor 1.5625, shown money 390. A full gauge gives factor 1 and an empty
-                // one gives 1 with zero money, so the boost peaks early in the fill.
+                // one gives 2 with zero money, so the boost peaks early in the fill.
                 double bonusMoney = totalMax - totalGainMoney;
                 // Skips the division when the gauge is exactly full, so a zero max with zero gain
                 // does not divide 0 by 0.
@@ -685,8 +685,9 @@ public class Section : MonoBehaviour
                 totalGainMoney = bonusMoney * totalGainMoney;
 
                 float time = 0.0f;
-                // Seconds to fill the gauge from empty. Example: max 600, ppm 2, SEC_GAIN_MONEY 5
-                // -> 60. It stays 0 when max is 0; a zero ppm with a positive max gives infinity.
+                // Seconds to fill the gauge from empty. Example: max 600, ppm 60 -> 600 / (60 *
+                // 0.0167), about 599. It stays 0 when max is 0; a zero ppm with a positive max
+                // gives infinity.
                 if (totalMax > 0f)
                     time = Convert.ToSingle(totalMax / (totalPpm * Define.SEC_GAIN_MONEY));
 
@@ -703,9 +704,9 @@ public class Section : MonoBehaviour
                     }
 
                     float pos = 0.0f;
-                    // Red dot progress is the auto-gain interval minus the time since the last
-                    // collect, over the fill time. The (1-pos)^2+1 factor below pushes small
-                    // values up to at most double, then it is capped at 1.
+                    // Red dot progress is the auto-gain interval minus the gap from the cooldown
+                    // start to the last collect, over the fill time. The (1-pos)^2+1 factor below
+                    // pushes small values up to at most double, then it is capped at 1.
                     if (time > 0)
                         pos = (m_AutoGainTime - (m_StartCashbarTime - m_StartCoolTime)) / time;
 
@@ -998,7 +999,7 @@ public class Section : MonoBehaviour
         if (m_SectionMoney > 0 && m_DicButtons[BTN_NAME.MONEY].GetPathGold() != null)
         {
             //코인 수집 소리
-            MonoSingleton<SoundManager>.instance.Play((CLIP_NAME)(CLIP_NAME.CASH_0 + clipNum));
+            MonoSingleton<SoundManager>.instance.Play(CLIP_NAME.CASH_0 + clipNum);
 
             clipNum++;
             if (clipNum > 5)
@@ -1143,7 +1144,7 @@ public class Section : MonoBehaviour
         if ( m_SectionMoney > 0 )
         {
             //코인 수집 소리
-            MonoSingleton<SoundManager>.instance.Play((CLIP_NAME)(CLIP_NAME.CASH_0 + clipNum));
+            MonoSingleton<SoundManager>.instance.Play(CLIP_NAME.CASH_0 + clipNum);
 
             clipNum++;
             if (clipNum > 5)
@@ -1198,7 +1199,6 @@ public class Section : MonoBehaviour
                     }
                 }
 
-                // Kept as float so maxTime / totalTime is not integer division.
                 float totalTime = (cnt100000 + cnt10000 + cnt1000 + cnt100);
 
                 float minTime = 0.8f;

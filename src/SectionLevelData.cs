@@ -41,7 +41,7 @@ public struct SectionLevelData
     /// Per minute, as the field names say. A rate of 60 gives 1 per second.
     /// </summary>
     public double section_def_ppm;        // 기본 생산량 (def production per minute)
-    public double section_def_max;        // 저장 가능량 (max production per minute)
+    public double section_def_max;        // 저장 가능량 (max storage)
     public int section_sp;
     public int section_upgradable;     
     public string section_usc;  

@@ -124,8 +124,8 @@ public class SectionLevelTable : CsvParser
     }
 
     /// <summary>
-    /// An unknown numcode gives a new default SectionLevelData. A known numcode without that level
-    /// gives whatever List.Find returns when nothing matches, so the two misses can differ.
+    /// An unknown numcode, or a known numcode without that level (List.Find then returns the
+    /// default), gives a default SectionLevelData.
     /// </summary>
     public SectionLevelData GetSectionType(int numCode, int level = 1)
     {

@@ -475,13 +475,12 @@ public class SectionManager : MonoBehaviour {
 		}
 	}
 
-	public GameObject GetShopObject(int shopIndex)
+	public GameObject GetShopObject(int sectionNumcode)
 	{
 		GameObject result = null;
 
-		// Despite its name, shopIndex is compared with section_numcode, and the first match is
-		// returned.
-		int findIndex = m_InvenFloorShopData.FindIndex (info => info.section_numcode.Equals (shopIndex));
+		// The first shop with this section_numcode is returned.
+		int findIndex = m_InvenFloorShopData.FindIndex (info => info.section_numcode.Equals (sectionNumcode));
 		if (findIndex >= 0) {
 			result = m_InvenFloorShopData [findIndex].createObject;
 		}
@@ -501,7 +500,7 @@ public class SectionManager : MonoBehaviour {
 		}
 
 		if (m_IdleStartTime != 0) {
-			// No shops or no cash yet: retry every half second until a popup is shown.
+			// Shops but no cash yet: retry every half second until a popup is shown.
 			if (WorldManager.instance.m_Player.GetTotalSection() > 0 && CheckIdleCash () == false) {
 				StartCoroutine (DealyStartLoadIdle());
 			}
@@ -518,10 +517,9 @@ public class SectionManager : MonoBehaviour {
 		int diffSec = Util.GetNowUnixTimeInt () - m_IdleStartTime - Define.IDLE_MIN_SECOND;
 		int remainSec = Mathf.Min (diffSec, Define.IDLE_MAX_SECOND);
 		if (remainSec > 0) {
-			double secGainMoney = Define.SEC_GAIN_MONEY;
 			// Cash = ppmnmk * SEC_GAIN_MONEY * seconds * IDLE_CASH_PERCENT, truncated; for example
-			// 2 * 10 * 100 * 0.5 = 1000.
-			double totalMoney = (ppmnmk * secGainMoney);
+			// 600 * 0.0167 * 1000 * 0.033 = 330.66 -> 330.
+			double totalMoney = (ppmnmk * Define.SEC_GAIN_MONEY);
 			totalMoney *= remainSec;
 			totalMoney *= Define.IDLE_CASH_PERCENT;
 			int totalIdleCash = (int)totalMoney;

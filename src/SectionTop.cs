@@ -103,7 +103,7 @@ public class SectionTop : MonoBehaviour
             m_TopClouds[0] = spriteTF;
             for (int i = 1; i < CLOUD_MAX; i++)
             {
-                Transform tf = Object.Instantiate(spriteTF) as Transform;
+                Transform tf = Object.Instantiate(spriteTF);
 
                 tf.parent = parTF;
                 tf.localScale = Vector3.one;
@@ -166,8 +166,7 @@ public class SectionTop : MonoBehaviour
             {
                 // The construction sign is never deactivated. It is moved between a fixed spot and
                 // Define.NO_POSITION.
-                Vector3 s = b ? new Vector3(5, -231, 0) : Define.NO_POSITION;
-                m_ConsructionTF.localPosition = s;
+                m_ConsructionTF.localPosition = b ? new Vector3(5, -231, 0) : Define.NO_POSITION;
             }
         }
 
