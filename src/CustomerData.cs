@@ -20,7 +20,8 @@ public struct CustomerData
     public int customer_lock_def;
     public int customer_lock_general;
     /// <summary>
-    /// Typed DEPARTMENT_TYPE, so DP_NONE (-1) and the 10–21 department codes are the valid values.
+    /// Typed DEPARTMENT_TYPE, so DP_NONE (-1), DP_ADVISOR (0) and the 10–21 department codes are
+    /// the valid values.
     /// </summary>
     public DEPARTMENT_TYPE customer_lock_dept;
     public DEPARTMENT_TYPE customer_unlock_dept_code;

@@ -141,8 +141,7 @@ public class People : MonoBehaviour
 
 		// Floor row offset, negated because floors stack downwards, then shifted by the people
 		// offset.
-		float temp = (Define.SECTION_START_POS + (Define.SECTION_SIZE_Y * indexFloor)) * (-1.0f);
-		float ypos = temp - Define.PEOPLE_POS_OFFSETY;
+		float ypos = (Define.SECTION_START_POS + (Define.SECTION_SIZE_Y * indexFloor)) * (-1.0f) - Define.PEOPLE_POS_OFFSETY;
 
 		// Range(0, 2) returns 0 or 1, so only LEFT or RIGHT is chosen, never NONE.
 		m_Direction = (DIRECTION)UnityEngine.Random.Range(0, 2);
@@ -317,9 +316,9 @@ public class People : MonoBehaviour
 			if(isGold)
 			{
 				
-				// Coin sounds cycle through six clips, CLIP_NAME 9 to 14, as clipNum wraps after
+				// Coin sounds cycle through six clips, COIN_0 to COIN_5, as clipNum wraps after
 				// 5.
-				MonoSingleton<SoundManager>.instance.Play((CLIP_NAME)(9 + clipNum));	
+				MonoSingleton<SoundManager>.instance.Play(CLIP_NAME.COIN_0 + clipNum);	
 				clipNum++;
 				if(clipNum > 5)
 				{

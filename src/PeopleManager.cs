@@ -150,14 +150,14 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 
 			// pathIndex[MAX] holds the VIP prefab and pathIndex[MAX + 1] holds the dog, because
 			// MAX itself has no prefab.
-			string _path1 = pathIndex[(int)PEOPLE_TYPE.MAX];
-			resTemp 		= Resources.Load(_path1) as GameObject;
+			string path = pathIndex[(int)PEOPLE_TYPE.MAX];
+			resTemp 		= Resources.Load(path) as GameObject;
 			m_ResPool.Add(PEOPLE_TYPE.VIP01, resTemp);
 
 			
 
-			_path1 		= pathIndex[(int)PEOPLE_TYPE.MAX + 1];
-			resTemp 		= Resources.Load(_path1) as GameObject;
+			path 		= pathIndex[(int)PEOPLE_TYPE.MAX + 1];
+			resTemp 		= Resources.Load(path) as GameObject;
 			m_ResPool.Add(PEOPLE_TYPE.DOG01, resTemp);
 
 
@@ -244,7 +244,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 	{
 		if(m_PoolPeople != null && m_ResPool.ContainsKey(type))
 		{
-			GameObject prefabsPeople = (GameObject)UnityEngine.Object.Instantiate(m_ResPool[type]);
+			GameObject prefabsPeople = UnityEngine.Object.Instantiate(m_ResPool[type]);
 			
 			prefabsPeople.transform.parent 		= m_GameLayer;
 			prefabsPeople.transform.localScale 	= Vector3.one;

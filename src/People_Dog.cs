@@ -137,14 +137,14 @@ public class People_Dog : People
 
 		if(m_IsFirstMove)
 		{
-			// First move starts from the edge slot the dog enters from: index 0 (-360 + 72 = -288)
+			// First move goes to the edge slot the dog enters from: index 0 (-360 + 72 = -288)
 			// when heading right, index 4 (216 + 72 = 288) when heading left.
 			destPosX = mapArrIndex[(m_Direction == DIRECTION.RIGHT) ? 0 : 4] + 72;
 			lastDestPosX = destPosX;
 		}
 		else
 		{
-			// startIndex + Random.Range(0, sectionSize) must stay within 0..4, the length of
+			// startIndex + Random.Range(0, sectionSize) must stay within 0..4, the indices of
 			// mapArrIndex, or this indexes out of range.
 			destPosX = mapArrIndex[startIndex + UnityEngine.Random.Range(0, sectionSize)] + 72;
 		}

@@ -424,14 +424,12 @@ public class People_Normal : People {
 			{
 				float qscCashRandom = UnityEngine.Random.Range(0.8f, 1.2f);
                 int ppm = WorldManager.instance.m_Player.GetAllIndexPPMnMK();
-                float ppm_f = (float)ppm;
-                float value1
+                float qscCashValue
                     = WorldManager.instance.m_DataManager.m_SystemTable.GetQscCashValue();
                 // The cash table value is treated as a percent of PPM, randomised ±20%; e.g. PPM
                 // 1000, value 5, roll 1.1 gives ceil(55) = 55.
-                float res = ppm_f * value1 * 0.01f * qscCashRandom;
-                int ajsgh = Mathf.CeilToInt(res);
-				WorldManager.instance.m_Player.SetTotalMoney(ajsgh, true, true);
+                int cash = Mathf.CeilToInt(ppm * qscCashValue * 0.01f * qscCashRandom);
+				WorldManager.instance.m_Player.SetTotalMoney(cash, true, true);
 
 				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0f, true));
 				SetExclamation(-1);

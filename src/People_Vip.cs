@@ -323,10 +323,10 @@ public class People_Vip : People {
 			{
 				int vipEnergy = MonoSingleton<PeopleManager>.instance.GetVipEnergy() - Define.VIP_DROP_SECOND ;
 				MonoSingleton<PeopleManager>.instance.SetVipEnergy(vipEnergy);
-				float useTime = Random.Range(0.8f, 1.2f);
+				float cashRandom = Random.Range(0.8f, 1.2f);
 				// Payout is the floor value times VIP_GAIN_CASH percent times a 0.8 to 1.2 factor,
 				// rounded up; e.g. 1000 * 10% * 1.05 = 105.
-				int totCost = Mathf.CeilToInt( MonoSingleton<WorldManager>.instance.m_Player.GetAllIndexPPMnMK() * Define.VIP_GAIN_CASH*0.01f * useTime) ;
+				int totCost = Mathf.CeilToInt( MonoSingleton<WorldManager>.instance.m_Player.GetAllIndexPPMnMK() * Define.VIP_GAIN_CASH*0.01f * cashRandom) ;
 				MonoSingleton<WorldManager>.instance.m_Player.SetTotalMoney(totCost,true,true);
 				StartCoroutine( DestroyDirCsi( myTF.gameObject, 0f, true, true ) );
 			}
