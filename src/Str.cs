@@ -132,27 +132,27 @@ public class Str : MonoSingleton<Str> {
 				}
 
 				// 영어
-				if (i == 1) {
+				if (i == (int)LANGUAGE_TYPE.ENGLISH) {
 					t.Add (kv.Key, kv.Value.eng);
-				} else if(i == 0) {
+				} else if(i == (int)LANGUAGE_TYPE.KOREAN) {
 					t.Add (kv.Key, kv.Value.kor);
-				} else if(i == 2) {
+				} else if(i == (int)LANGUAGE_TYPE.JAPAN) {
 					t.Add (kv.Key, kv.Value.ja);
-				} else if(i == 3) {
+				} else if(i == (int)LANGUAGE_TYPE.CHINA01) {
 					t.Add (kv.Key, kv.Value.tw);
-				} else if(i == 4) {
+				} else if(i == (int)LANGUAGE_TYPE.CHINA02) {
 					t.Add (kv.Key, kv.Value.zh);
-				} else if(i == 5) {
+				} else if(i == (int)LANGUAGE_TYPE.FRANCE) {
 					t.Add (kv.Key, kv.Value.fr);
-				} else if(i == 6) {
+				} else if(i == (int)LANGUAGE_TYPE.GERMANY) {
 					t.Add (kv.Key, kv.Value.de);
-				} else if(i == 7) {
+				} else if(i == (int)LANGUAGE_TYPE.RUSSIA) {
 					t.Add (kv.Key, kv.Value.ru);
-				} else if(i == 8) {
+				} else if(i == (int)LANGUAGE_TYPE.PORTUGAL) {
 					t.Add (kv.Key, kv.Value.pt);
-				} else if(i == 9) {
+				} else if(i == (int)LANGUAGE_TYPE.SPAIN) {
 					t.Add (kv.Key, kv.Value.es);
-				} else if(i == 10) {
+				} else if(i == (int)LANGUAGE_TYPE.ITALY) {
 					t.Add (kv.Key, kv.Value.it);
 				}	
 			}
@@ -162,7 +162,7 @@ public class Str : MonoSingleton<Str> {
 			if (strList.Count < (int)LANGUAGE_TYPE.MAX) {
 				strList.Add (t);
 			} else {
-				strList [(int)i] = t;
+				strList [i] = t;
 			}
 		}
 	}

@@ -22,13 +22,12 @@ public struct SystemTableData
     public int def_spc;             // 처음 주어지는 공간 숫자
     public int def_csi;             // 최초에 주어지는 CSI
     /// <summary>
-    /// Holding can reach max_csi, 600, but drops stop at max_drop_csi, 500. So 100 CSI is reachable
-    /// only by other means.
+    /// A VIP comes once the CSI reaches max_csi, and its arrival takes max_drop_csi off the CSI.
     /// </summary>
     public int max_csi;             // 유저가 보유 할 수 있는 최대 CSI (600)
     public int max_drop_csi;        // 블루랭크를 드랍할 수 있는 최대 CSI(500)
     /// <summary>
-    /// These four rates are ints, and the scale they sum to is not defined here.
+    /// The CSI thresholds of the grades, rising from C to S; GetCsiGrade lists them.
     /// </summary>
     public int csi_c;               // C랭크 확률
     public int csi_b;               // B랭크 확률
@@ -56,8 +55,7 @@ public struct SystemTableData
     public int drop_csi;            // Idl용 csi가격 (before 1)
     public int csi_up_gold;         // 후원 gsi 가격 (before 70)
     /// <summary>
-    /// The cash limits are double, while the gold limits are double and gold prices elsewhere are
-    /// int.
+    /// The cash and gold limits are double, while gold prices elsewhere are int.
     /// </summary>
     public double max_csh;          // 유저 보유 CASH 최대치
     public double def_csh;          // 유저 보유 CASH 기본치
@@ -80,7 +78,7 @@ public struct SystemTableData
     public int def_demolish_gold;   // 강아지 섹션 철거 방식 선택시 초기 재화 설정 
     public int def_refresh_gold;    // 강아지 섹션 리뉴얼 방식 선택시 초기 재화 설정
     /// <summary>
-    /// The "dealy" spelling is part of the field name as it stands.
+    /// The "dealy" spelling matches the CSV column names.
     /// </summary>
     public int qsc_cash_dealy;      // 현금 자동 지급 딜레이
     public float qsc_cash_value;    // 기본 자동 지급 기본 지급 값

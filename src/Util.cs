@@ -88,7 +88,7 @@ public static class Util
 	// Loads the prefab at path (under Resources), instantiates it under parent and places it.
 	public static Transform CreateObject(string path, Transform parent, Vector3 localPos = default(Vector3), float scale = 1f)
 	{
-		GameObject obj = UnityEngine.Object.Instantiate(Resources.Load(path) as GameObject) as GameObject;
+		GameObject obj = UnityEngine.Object.Instantiate(Resources.Load(path) as GameObject);
 		Transform tf = obj.transform;
 		tf.parent = parent;
 		tf.localPosition = localPos;
