@@ -201,8 +201,7 @@ public class IronSourceManager : MonoBehaviour {
 				break;
 			}
 			Game m_game = (Game)WorldManager.instance.GetCurSceneName();
-			// The section manager is paused before the video plays; nothing in this class resumes
-			// it.
+			// Marks the app pause that the ad brings, so coming back from it offers no idle cash.
 			m_game.GetSectionManager().SetAdsPause(true);
 			m_game = null;
 			Destroy(m_game);

@@ -11,8 +11,7 @@ public class LoadingWait : MonoBehaviour
 	
     public void Init()
     {
-        Transform tempParent = GameObject.Find("ScreenOut Root").transform;
-        this.transform.parent = tempParent;
+        this.transform.parent = GameObject.Find("ScreenOut Root").transform;
         this.transform.localRotation = Quaternion.identity;
         this.transform.localPosition = Vector3.zero;
         this.transform.localScale = Vector3.one;

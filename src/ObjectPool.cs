@@ -32,7 +32,7 @@ public class ObjectPool : MonoSingleton<ObjectPool>
 			m_Prefabs.Add(key, prefab);
 		}
 
-		GameObject obj = Instantiate(prefab) as GameObject;
+		GameObject obj = Instantiate(prefab);
 		obj.name = key;
 		obj.SetActive(false);
 		return obj;

@@ -200,33 +200,33 @@ public class UnityAdsManager : MonoBehaviour
             case ShowResult.Finished:
                 MonoSingleton<SoundManager>.instance.Play(CLIP_NAME.MARKETING);
 
-                MarketingData purchaseCashData;
-                purchaseCashData = new MarketingData();
+                MarketingData marketingData;
+                marketingData = new MarketingData();
                 // A booster record built in code: 20 seconds with a value of 1000, applied to
                 // every section the player owns.
-                purchaseCashData.marketing_code = 5000001;
-                purchaseCashData.marketing_name_id = string.Empty;
-                purchaseCashData.marketing_des_id = string.Empty;
-                purchaseCashData.marketing_type = MARKETING_TYPE.SECTION_BOOSTER;
-                purchaseCashData.marketing_icon = string.Empty;
-                purchaseCashData.marketing_scticon = string.Empty;
-                purchaseCashData.marketing_btnimg = string.Empty;
-                purchaseCashData.marketing_second = 20;
-                purchaseCashData.marketing_value = 1000;
-                purchaseCashData.marketing_purchase = 0;
+                marketingData.marketing_code = 5000001;
+                marketingData.marketing_name_id = string.Empty;
+                marketingData.marketing_des_id = string.Empty;
+                marketingData.marketing_type = MARKETING_TYPE.SECTION_BOOSTER;
+                marketingData.marketing_icon = string.Empty;
+                marketingData.marketing_scticon = string.Empty;
+                marketingData.marketing_btnimg = string.Empty;
+                marketingData.marketing_second = 20;
+                marketingData.marketing_value = 1000;
+                marketingData.marketing_purchase = 0;
 
                 int[] allSections = MonoSingleton<WorldManager>.instance.m_Player.GetAllSections();
                 if (allSections.Length > 0)
                 {
                     for (int i = 0; i < allSections.Length; ++i)
                     {
-                        PrefMarketingInfo buyItem;
-                        buyItem.marketingIndex = purchaseCashData.marketing_code;
-                        buyItem.marketingNumber = allSections[i];
+                        PrefMarketingInfo marketingInfo;
+                        marketingInfo.marketingIndex = marketingData.marketing_code;
+                        marketingInfo.marketingNumber = allSections[i];
                         // The end time is computed for each section, so sections may differ by a
                         // second if the clock ticks during the loop.
-                        buyItem.endTime = Util.GetNowUnixTimeInt() + purchaseCashData.marketing_second;
-                        MonoSingleton<WorldManager>.instance.m_Player.SaveMarketing(buyItem);
+                        marketingInfo.endTime = Util.GetNowUnixTimeInt() + marketingData.marketing_second;
+                        MonoSingleton<WorldManager>.instance.m_Player.SaveMarketing(marketingInfo);
                     }
                 }
 

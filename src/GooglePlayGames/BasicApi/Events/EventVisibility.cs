@@ -1,6 +1,6 @@
 namespace GooglePlayGames.BasicApi.Events
 {
-    // values for com.google.android.gms.games.event.Events  (TYPE_)
+    // values for com.google.android.gms.games.event.Events  (VISIBILITY_)
     public enum EventVisibility
     {
         /// <summary>
