@@ -28,7 +28,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object u ? this == u : (o == null && IsNull(this)); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
@@ -70,16 +69,10 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 		public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{ m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, null, options); }
 	}
 
 	public class Behaviour : Component
@@ -105,8 +98,6 @@ namespace UnityEngine
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 		internal readonly List<Engine.Timer> m_Timers = new List<Engine.Timer>();
 
-		public static void print(object message) { Debug.Log(message); }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -120,11 +111,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Name == methodName) Engine.Stop(c);
 		}
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Stack.Count > 0 && c.m_Stack.Last() == routine) Engine.Stop(c);
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.Stop(routine); }
 		public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) Engine.Stop(c); }
 
 		public void Invoke(string methodName, float time) { m_Timers.Add(new Engine.Timer { method = methodName, due = Time.time + time, rate = -1f }); }
@@ -132,7 +118,6 @@ namespace UnityEngine
 		{ m_Timers.Add(new Engine.Timer { method = methodName, due = Time.time + time, rate = repeatRate }); }
 		public void CancelInvoke() { m_Timers.Clear(); }
 		public void CancelInvoke(string methodName) { m_Timers.RemoveAll(t => t.method == methodName); }
-		public bool IsInvoking(string methodName) { return m_Timers.Any(t => t.method == methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -154,20 +139,10 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal float m_Seconds;
-		public WaitForSecondsRealtime(float seconds) { m_Seconds = seconds; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal int m_DoneFrame = int.MaxValue;
 		public bool isDone { get { return Time.frameCount >= m_DoneFrame; } }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class GameObject : Object
@@ -176,12 +151,7 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true, m_Template, m_Keep;
 		internal readonly Transform m_Transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool template)
 		{
 			this.name = name;
@@ -193,8 +163,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
-		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{
@@ -281,7 +249,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_Parent;
 		internal readonly List<Transform> m_Children = new List<Transform>();
@@ -293,13 +261,10 @@ namespace UnityEngine
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			Vector3 pos = position, scale = lossyScale;
-			bool wasRoot = m_Parent == null;
 			if (m_Parent != null) m_Parent.m_Children.Remove(this);
 			m_Parent = p;
 			if (p != null) p.m_Children.Add(this);
@@ -332,7 +297,6 @@ namespace UnityEngine
 			get { return m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition); }
 			set { localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale, o = position;
@@ -362,7 +326,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 	}
 
 	/// The frame loop and the object registry that Unity's player would keep.
@@ -381,7 +344,6 @@ namespace UnityEngine
 
 		/// The host builds a scene's content: the game scripts that the scene holds, on their objects.
 		public static Action<string> sceneBuilder;
-		public static string activeScene = "";
 		public static IEnumerable<GameObject> roots { get { return s_Objects.Where(g => g.transform.parent == null && !g.m_Destroyed).ToList(); } }
 
 		/// Starts from an empty engine: no objects, time at zero, PlayerPrefs read again.
@@ -389,7 +351,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in s_Objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_DestroyQueue.Clear();
-			s_PendingScene = null; s_PendingOp = null; activeScene = "";
+			s_PendingScene = null; s_PendingOp = null;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Resources.Clear();
 		}
 
@@ -451,7 +413,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in s_Objects.ToArray())
 				if (go.transform.parent == null && !go.m_Keep && !go.m_Destroyed) DestroyNow(go);
-			activeScene = name;
 			Time.timeSinceLevelLoad = 0f;
 			sceneBuilder?.Invoke(name);
 		}
@@ -557,7 +518,6 @@ namespace UnityEngine
 			switch (c.m_Wait)
 			{
 				case WaitForSeconds _: return Time.time >= c.m_Due;
-				case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= c.m_Due;
 				case Coroutine other: return other.m_Done;
 				case AsyncOperation op: return op.isDone;
 				default: return true;
@@ -579,7 +539,6 @@ namespace UnityEngine
 				c.m_Wait = y;
 				c.m_Frame = Time.frameCount;
 				if (y is WaitForSeconds w) c.m_Due = Time.time + w.m_Seconds;
-				if (y is WaitForSecondsRealtime wr) c.m_Due = Time.realtimeSinceStartup + wr.m_Seconds;
 				return;
 			}
 			if (!c.m_Done) Stop(c);
@@ -639,7 +598,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
 		{
-			GameObject go = new GameObject(src.name, true) { layer = src.layer, tag = src.tag };
+			GameObject go = new GameObject(src.name, true);
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.transform.localPosition = src.transform.localPosition;
 			go.transform.localScale = src.transform.localScale;

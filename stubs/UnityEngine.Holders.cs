@@ -72,13 +72,11 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material[] sharedMaterials = { new Material() };
         bool instanced;
         public Material sharedMaterial
         {
             get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null;
-            set { if (sharedMaterials.Length > 0) sharedMaterials[0] = value; else sharedMaterials = new[] { value }; }
         }
         // First access gives this renderer its own copies, as Unity does.
         public Material[] materials
@@ -145,7 +143,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public string playing;
         public int playCount;
-        public bool isPlaying => playing != null;
         public AnimationState this[string name]
         {
             get
@@ -158,14 +155,10 @@ namespace UnityEngine
         public bool Play(string animation) { this[animation].time = 0f; playing = animation; playCount++; return true; }
     }
 
-    public class AudioClip : Object { }
-
     // Play records that it played; a disabled or inactive source does not play, as in Unity.
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool mute, loop;
-        public float volume = 1f;
+        public bool mute;
         public int playCount;
         bool playing;
         public bool isPlaying => playing && enabled && gameObject.activeInHierarchy;
@@ -175,13 +168,9 @@ namespace UnityEngine
             playing = true;
             playCount++;
         }
-        public void Stop() { playing = false; }
     }
 
-    public class Texture : Object
-    {
-        public int width, height;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture { }
 
@@ -249,7 +238,7 @@ namespace UnityEngine
     }
 
     // The Android bridge: each call is printed to standard output.
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         protected readonly string javaName;
         protected AndroidJavaObject(string name, bool print)
@@ -270,8 +259,6 @@ namespace UnityEngine
             System.Console.Out.WriteLine("AndroidJava: " + javaName + "." + methodName + "(" + string.Join(", ", args) + ")");
             return default(T);
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
