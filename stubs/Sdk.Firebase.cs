@@ -21,14 +21,13 @@ namespace Firebase.Auth
 {
     public class Credential
     {
-        public string Provider { get; private set; }
         public string Token { get; private set; }
-        public Credential(string provider, string token) { Provider = provider; Token = token; }
+        public Credential(string token) { Token = token; }
     }
 
     public static class PlayGamesAuthProvider
     {
-        public static Credential GetCredential(string serverAuthCode) { return new Credential("playgames.google.com", serverAuthCode); }
+        public static Credential GetCredential(string serverAuthCode) { return new Credential(serverAuthCode); }
     }
 
     public class FirebaseUser

@@ -43,20 +43,18 @@ namespace GooglePlayGames.BasicApi
     public class PlayGamesClientConfiguration
     {
         public bool IsRequestingAuthCode { get; private set; }
-        public bool IsForcingRefresh { get; private set; }
 
         public class Builder
         {
-            bool authCode, forceRefresh;
+            bool authCode;
             public Builder RequestServerAuthCode(bool forceRefresh)
             {
                 authCode = true;
-                this.forceRefresh = forceRefresh;
                 return this;
             }
             public PlayGamesClientConfiguration Build()
             {
-                return new PlayGamesClientConfiguration { IsRequestingAuthCode = authCode, IsForcingRefresh = forceRefresh };
+                return new PlayGamesClientConfiguration { IsRequestingAuthCode = authCode };
             }
         }
     }

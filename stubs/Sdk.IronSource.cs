@@ -7,12 +7,7 @@ public static class IronSourceAdUnits
     public const string REWARDED_VIDEO = "rewardedvideo";
 }
 
-public class IronSourcePlacement
-{
-    readonly string placementName;
-    public IronSourcePlacement(string placementName) { this.placementName = placementName; }
-    public string getPlacementName() { return placementName; }
-}
+public class IronSourcePlacement { }
 
 public class IronSourceError { }
 
@@ -50,7 +45,7 @@ public class IronSource
         // As on a phone, the app is paused while the ad is in front and resumed before the events arrive.
         UnityEngine.Engine.SendToAll("OnApplicationPause", true);
         UnityEngine.Engine.SendToAll("OnApplicationPause", false);
-        IronSourceEvents.Watched(new IronSourcePlacement(placementName));
+        IronSourceEvents.Watched(new IronSourcePlacement());
     }
 
     public void onApplicationPause(bool isPaused) { } // ads here do not depend on the app being in front
