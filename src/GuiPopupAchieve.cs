@@ -387,7 +387,7 @@ public class GuiPopupAchieve : MonoBehaviour {
 
 		} else {
 		
-			GameObject go = Instantiate (m_ResItemAchieve) as GameObject;
+			GameObject go = Instantiate (m_ResItemAchieve);
 			go.transform.parent = m_Grid.transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;

@@ -436,8 +436,8 @@ public class GuiPopupSection : MonoBehaviour
 		List<SectionLevelData> listSectionLevelData = MonoSingleton<WorldManager>.instance.m_DataManager.m_SectionLevelTable.GetListSectionType(currSection.section_numcode);
 		if(0 < listSectionLevelData.Count)
 		{
-			int iii = listSectionLevelData.FindIndex(delegate (SectionLevelData temp){return temp.section_level == levelAdd;});
-			if(-1 < iii)
+			int nextIdx = listSectionLevelData.FindIndex(delegate (SectionLevelData temp){return temp.section_level == levelAdd;});
+			if(-1 < nextIdx)
 			{
 				MonoSingleton<WorldManager>.instance.m_Player.UpgradeSection(m_SelIndexFloor, m_SelIndexShop);
 			}

@@ -115,8 +115,7 @@ public class GuiPopupStaff : MonoBehaviour
         {
             // Tab objects are found as Tap01, Tap02 and so on, in TAB_TYPE order. The list index
             // therefore equals the tab's enum value, which UpateTap relies on.
-            TabButton B = new TabButton(myTF.Find("Anchor_Center/Window/TapSection/Tap" + (i + 1).ToString("00")), (TAB_TYPE)i, OnClickTab);
-            m_TabButton.Add(B);
+            m_TabButton.Add(new TabButton(myTF.Find("Anchor_Center/Window/TapSection/Tap" + (i + 1).ToString("00")), (TAB_TYPE)i, OnClickTab));
         }
     }
 
@@ -149,9 +148,9 @@ public class GuiPopupStaff : MonoBehaviour
     {
         if (null == m_GuiPopupStaffDesc)
         {
-            GameObject P = Resources.Load<GameObject>("[Prefabs]/[Gui]/UIPopup_S60_StaffDesc");
-            GameObject S = Instantiate(P) as GameObject;
-            m_GuiPopupStaffDesc = S.AddComponent<GuiPopupStaffDesc>();
+            GameObject prefab = Resources.Load<GameObject>("[Prefabs]/[Gui]/UIPopup_S60_StaffDesc");
+            GameObject goStaffDesc = Instantiate(prefab);
+            m_GuiPopupStaffDesc = goStaffDesc.AddComponent<GuiPopupStaffDesc>();
             m_GuiPopupStaffDesc.Init(this);
         }
     }

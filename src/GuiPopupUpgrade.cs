@@ -366,8 +366,8 @@ public class GuiPopupUpgrade : MonoBehaviour
         // PPM is first reduced by the CSI value, read as a percentage. For example, a base of 200
         // with a CSI of 10 becomes 200 * 90 * 0.01 = 180. Staff bonuses are then taken from 180,
         // so a 5 bonus adds (int)9 to give 189.
-        int csiGrage = m_GuiManager_Game.m_GuiGameTop.GetCsiMax();
-        up_ppm = (up_ppm * (100 - csiGrage)) * 0.01;
+        int csiMax = m_GuiManager_Game.m_GuiGameTop.GetCsiMax();
+        up_ppm = (up_ppm * (100 - csiMax)) * 0.01;
 
         double down_ppm = up_ppm;
         down_ppm += (int)(up_ppm * m_DicAddData[SPRITE_NAME.PPM_SALES_STAFF].GetData() * 0.01);
@@ -525,8 +525,8 @@ public class GuiPopupUpgrade : MonoBehaviour
 
         // The marketing icon is shown or hidden here, but its data is never set, so it adds 0 in
         // SetLabelOthers.
-        bool bontium = MonoSingleton<WorldManager>.instance.m_Player.GetCheckMarketing(m_DataFloorShop.m_DataShopInfo[m_ShopIndex].section_numcode);
-        m_DicAddData[SPRITE_NAME.PPM_SC_CONVENIENT].OnOffAddData( bontium );
+        bool isMarketing = MonoSingleton<WorldManager>.instance.m_Player.GetCheckMarketing(m_DataFloorShop.m_DataShopInfo[m_ShopIndex].section_numcode);
+        m_DicAddData[SPRITE_NAME.PPM_SC_CONVENIENT].OnOffAddData( isMarketing );
         m_DicAddData[SPRITE_NAME.PPM_SC_CONVENIENT].SetSpriteName( "Icon_pop_05" );
 
         m_DicSprite[SPRITE_NAME.PPM_S_03].spriteName = m_GuiManager_Game.m_GuiGameTop.GetCsiGrageSpriteName();
@@ -669,10 +669,10 @@ public class GuiPopupUpgrade : MonoBehaviour
             m_SectionLevelData = tempList[idx];
         }
 
-        int idx2 = tempList.FindIndex(temp => temp.section_level == (sectionLV + 1));
-        if (idx2 >= 0)
+        int nextIdx = tempList.FindIndex(temp => temp.section_level == (sectionLV + 1));
+        if (nextIdx >= 0)
         {
-            m_SectionUpgrade_LevelData = tempList[idx2];
+            m_SectionUpgrade_LevelData = tempList[nextIdx];
         }
 
         SelAllUI();
@@ -752,8 +752,8 @@ public class GuiPopupUpgrade : MonoBehaviour
     /// </summary>
     public void OnClickUpgradeGold(GameObject obj)
     {
-        double needCash = m_SectionUpgrade_LevelData.section_purchase_goldticket;
-        if (false == MonoSingleton<WorldManager>.instance.m_Player.ProcessNeedGoldTicket(needCash))
+        double needGoldTicket = m_SectionUpgrade_LevelData.section_purchase_goldticket;
+        if (false == MonoSingleton<WorldManager>.instance.m_Player.ProcessNeedGoldTicket(needGoldTicket))
         {
             return;
         }
