@@ -184,13 +184,13 @@ public class GuiGameBottom : MonoBehaviour
 
     private void InitFirstEmployee()
     {
-        var Applicant = (PoolApplicant)m_GuiPopupStaff.GetPoolBase(GuiPopupStaff.TAB_TYPE.APPLICANT);
+        var poolApplicant = (PoolApplicant)m_GuiPopupStaff.GetPoolBase(GuiPopupStaff.TAB_TYPE.APPLICANT);
 
         EmployeeData employeeData;
         // The applicant list starts with the employee stored in the table under 10000000.
         // GetData's result is used unchecked.
         MonoSingleton<WorldManager>.instance.m_DataManager.m_EmployeeTable.GetData(10000000, out employeeData);
-        Applicant.EmployeeFirstApplicant(employeeData);
+        poolApplicant.EmployeeFirstApplicant(employeeData);
     }
 
     /// <summary>
@@ -276,10 +276,10 @@ public class GuiGameBottom : MonoBehaviour
     public void OnOffCheckRedDot()
     {
         // Remembers the old state so the sound plays only when the dot first appears.
-        var b = m_RedDot.gameObject.activeSelf;
+        var wasActive = m_RedDot.gameObject.activeSelf;
         m_RedDot.gameObject.SetActive(MonoSingleton<PrefData.PrefManager>.instance.CheckRedDotAchieve());
 
-        if (!b && m_RedDot.gameObject.activeSelf)
+        if (!wasActive && m_RedDot.gameObject.activeSelf)
         {
             MonoSingleton<SoundManager>.instance.Play(CLIP_NAME.ADD);
         }

@@ -155,8 +155,7 @@ public class GuiPopupSales : MonoBehaviour
 		m_SelIndexFloor = indexFloor;
 		SetLabel(name);
 		
-		// Started by name so StopAllCoroutines in ReleaseItemSaleStaff can cancel it; items then
-		// appear one per frame.
+		// StopAllCoroutines in ReleaseItemSaleStaff cancels it; items appear one per frame.
 		StartCoroutine("CreateItemSaleStaff", name);
 		OnOffGuiPopupSales(true);
 		

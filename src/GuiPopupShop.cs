@@ -20,8 +20,7 @@ public class ItemShop : MonoBehaviour
 		
 		m_L_Price = transform.Find("BtnPurchase/L_Money").GetComponent<UILabel>();
 
-		UIEventListener tEventListener = transform.Find("BtnPurchase").gameObject.AddComponent<UIEventListener>();
-		tEventListener.onClick = this.OnClickItemShop;
+		transform.Find("BtnPurchase").gameObject.AddComponent<UIEventListener>().onClick = this.OnClickItemShop;
 	}
 
 
@@ -96,8 +95,7 @@ public class GuiPopupShop : MonoBehaviour
 	{
 		if(null != myTF)
 		{
-			UIEventListener tEventListener = myTF.Find("Anchor_Center/Window/BtnSection/BtnClose").gameObject.AddComponent<UIEventListener>();
-			tEventListener.onClick = OnClickClosePopupShop;
+			myTF.Find("Anchor_Center/Window/BtnSection/BtnClose").gameObject.AddComponent<UIEventListener>().onClick = OnClickClosePopupShop;
 			
 			myTF.Find("Anchor_Center/Background").gameObject.AddComponent<UIEventListener>().onClick = OnClickClosePopupShop;
 		}

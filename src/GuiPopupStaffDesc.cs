@@ -120,7 +120,7 @@ public class GuiPopupStaffDesc : MonoBehaviour
         OffAllButton();
         if (m_EmployeeData.employee_position == EMPLOYEE_POSITION.HQ)
         {
-			bool b = false;
+			bool canFire = false;
 
 			// For HQ members, only the sales duties can be dismissed.
 			if (
@@ -130,10 +130,10 @@ public class GuiPopupStaffDesc : MonoBehaviour
 				m_EmployeeData.employee_duty == EMPLOYEE_TYPE.SENIOR_SALES_MANAGER
 			)
 			{
-				b = true;
+				canFire = true;
 			}
 			
-			OnOffButton(BTN_TYPE.BTN_FIRE, b);
+			OnOffButton(BTN_TYPE.BTN_FIRE, canFire);
         }
         else if (m_EmployeeData.employee_position == EMPLOYEE_POSITION.SALES)
         {
@@ -332,8 +332,6 @@ public class GuiPopupStaffDesc : MonoBehaviour
     {
         SetUISetting();
 
-        // Init sets myTF; without it the UI is filled but never shown and no back handler is
-        // pushed.
         if (null != myTF)
         {
             // Pushed before opening, and every close path calls OnOffGuiPopupStaffDesc(false),

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Text;
 using PrefData;
 using UnityEngine;
@@ -176,12 +175,12 @@ private enum SPRITE_TYPE{
         string spriteName = (!m_IsAccept) ? "01_button10" : "01_button09";
         spriteName = ((!prefAchieveInfo.isComplete) ? spriteName : "01_button11");
         m_DicSprites[SPRITE_TYPE.S_ItemBtnBack].spriteName = spriteName;
-        string str2 = prefAchieveInfo.isComplete ? "COMPLETE" : Str.instance.GetString("REWARD_popup_1");
+        string btnText = prefAchieveInfo.isComplete ? "COMPLETE" : Str.instance.GetString("REWARD_popup_1");
         Color32 color = m_IsAccept ? new Color32(0xff, 0xff, 0xff, 0xff) : new Color32(200, 200, 200, 0xff);
         // Completed rows use full white even though they are not claimable, so only a waiting row
         // is greyed.
         color = prefAchieveInfo.isComplete ? new Color32(0xff, 0xff, 0xff, 0xff) : color;
-        m_DicLables[LABEL_TYPE.L_ItemBtnName].text = str2;
+        m_DicLables[LABEL_TYPE.L_ItemBtnName].text = btnText;
         m_DicLables[LABEL_TYPE.L_ItemBtnName].color = color;
         stringBuilder = null;
     }
@@ -242,24 +241,24 @@ private enum SPRITE_TYPE{
                     return info.achieveIndex.Equals(m_PrefAchieveInfo.achieveIndex);
                 });
                 prefAchieveInfos.RemoveAt(index);
-                PrefAchieveInfo info3;
+                PrefAchieveInfo newInfo;
                 // Both fields of the struct are set in each branch, which the compiler requires
                 // before it is added to the list.
                 if (WorldManager.instance.m_DataManager.m_AchieveTable.CheckIsNext(m_PrefAchieveInfo.achieveIndex))
                 {
-                    info3.achieveIndex = nextAchieveKey;
-                    info3.isComplete = false;
+                    newInfo.achieveIndex = nextAchieveKey;
+                    newInfo.isComplete = false;
                 }
                 else
                 {
-                    info3.achieveIndex = m_PrefAchieveInfo.achieveIndex;
-                    info3.isComplete = true;
+                    newInfo.achieveIndex = m_PrefAchieveInfo.achieveIndex;
+                    newInfo.isComplete = true;
                 }
-                prefAchieveInfos.Add(info3);
+                prefAchieveInfos.Add(newInfo);
                 PrefData.PrefManager.instance.SavePrefAchieve(prefAchieveInfos);
                 WorldManager.instance.m_Player.SetGoldTicket(goldTicket, true);
-                Game curSceneName = (Game)WorldManager.instance.GetCurSceneName();
-                GuiPopupAchieve guiPopupAchieve = curSceneName.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupAchieve();
+                Game curScene = (Game)WorldManager.instance.GetCurSceneName();
+                GuiPopupAchieve guiPopupAchieve = curScene.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupAchieve();
                 guiPopupAchieve.UpdateNextAchieve();
             }
         }
@@ -275,11 +274,11 @@ private enum SPRITE_TYPE{
         {
             return Define.NO_POSITION;
         }
-        Game curSceneName = (Game)WorldManager.instance.GetCurSceneName();
-        Vector3 position = curSceneName.GetCameraManager().GetCamera(CAMERATYPE.TYPE_GAME).WorldToViewportPoint(target);
-        Vector3 vector2 = curSceneName.GetCameraManager().GetUICamera().ViewportToWorldPoint(position);
-        vector2.z = 0f;
-        return vector2;
+        Game curScene = (Game)WorldManager.instance.GetCurSceneName();
+        Vector3 position = curScene.GetCameraManager().GetCamera(CAMERATYPE.TYPE_GAME).WorldToViewportPoint(target);
+        Vector3 uiPosition = curScene.GetCameraManager().GetUICamera().ViewportToWorldPoint(position);
+        uiPosition.z = 0f;
+        return uiPosition;
     }
 
     /// <summary>
@@ -289,14 +288,14 @@ private enum SPRITE_TYPE{
     private void DesyroyDirGoldTicket()
     {
         SoundManager.instance.Play(CLIP_NAME.GOLD);
-        Transform transform = myTF.Find("BtnSection");
-        Game curSceneName = (Game)WorldManager.instance.GetCurSceneName();
+        Transform btnSection = myTF.Find("BtnSection");
+        Game curScene = (Game)WorldManager.instance.GetCurSceneName();
         float time = 2f;
-        Transform target = Util.CreateObject("[Prefabs]/[Gui]/GoldTicket", transform, Vector3.zero, 1f);
-        target.parent = transform;
+        Transform target = Util.CreateObject("[Prefabs]/[Gui]/GoldTicket", btnSection, Vector3.zero, 1f);
+        target.parent = btnSection;
         target.localPosition = Vector3.zero;
         target.localScale = Vector3.one;
-		target.parent = curSceneName.GetGuiManagerGame().GetGuiManager_UITF();
+		target.parent = curScene.GetGuiManagerGame().GetGuiManager_UITF();
         UnityEngine.Object.Destroy(target.gameObject, time);
         target = null;
     }

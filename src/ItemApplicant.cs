@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 
@@ -31,7 +30,7 @@ SPRITE_ICON=0}
     private Dictionary<ItemApplicant.LABELTYPE, UILabel> m_DicLabel;
     private Dictionary<ItemApplicant.SPRITETYPE, UISprite> m_DicSprite;
 
-    private bool m_IsDisable;
+    private bool m_HasApplicant;
 
     private GameObject[] BtnGoldCash;
 
@@ -81,7 +80,7 @@ SPRITE_ICON=0}
         // Names the item by current Unix time plus employee code, so sibling order by name follows
         // creation time.
         gameObject.name     = string.Format("{0}__{1}", Util.GetNowUnixTimeInt(), m_EmployeeData.employee_numcode);
-        m_IsDisable = false;
+        m_HasApplicant = false;
         UpdateItem();
     }
 
@@ -127,12 +126,11 @@ SPRITE_ICON=0}
     }
 
     /// <summary>
-    /// Puts the item in the hiring state: m_IsDisable true here means a live applicant that can be
-    /// clicked, not a disabled one.
+    /// Puts the item in the hiring state: a live applicant that can be clicked.
     /// </summary>
     private void UpdateItem()
     {
-        m_IsDisable = true;
+        m_HasApplicant = true;
         SetStartTime();
         // Coroutines are stopped by name, which only works because they were started by the same
         // string names.
@@ -195,7 +193,7 @@ SPRITE_ICON=0}
     {
         int nRemainTime = Util.GetRemainTime( m_EmployeeData.employee_apply_time, m_StartTime );
         // Only a live applicant reports a remaining time; a recruiting placeholder reports 0.
-        return m_IsDisable ? nRemainTime : 0;
+        return m_HasApplicant ? nRemainTime : 0;
     }
 
     public void SetActiveItem(bool b)
@@ -209,7 +207,7 @@ SPRITE_ICON=0}
     /// </summary>
     public void SetReady()
     {
-        m_IsDisable = false;
+        m_HasApplicant = false;
         m_StartTime = 0;
         StopCoroutine("TimeProcess");
         Vector3 localPosition = m_DicLabel[ItemApplicant.LABELTYPE.DESC02].transform.localPosition;
@@ -237,7 +235,7 @@ SPRITE_ICON=0}
 
     public void OnClickEmployee(GameObject obj)
     {
-        if (!m_IsDisable)
+        if (!m_HasApplicant)
         {
             return;
         }
@@ -250,8 +248,8 @@ SPRITE_ICON=0}
         {
             if( 3 == MonoSingleton<WorldManager>.instance.GetTutSeq() )
             {
-                Game curSceneName = ( Game )MonoSingleton<WorldManager>.instance.GetCurSceneName();
-                GuiPopupStaff p_GuiPopupStaff   = curSceneName.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff();
+                Game curScene = ( Game )MonoSingleton<WorldManager>.instance.GetCurSceneName();
+                GuiPopupStaff p_GuiPopupStaff   = curScene.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff();
                 p_GuiPopupStaff.OnClickClose( null );
                 MonoSingleton<TutWindowManager>.instance.NextTut( true );
             }
@@ -269,7 +267,7 @@ SPRITE_ICON=0}
     /// </summary>
     public void OnEnable()
     {
-        if (!m_IsDisable)
+        if (!m_HasApplicant)
         {
             StopCoroutine("Recruiting");
             StartCoroutine("Recruiting");

@@ -99,8 +99,7 @@ public class ItemMarketing : MonoBehaviour
         // last loaded.
         gameObject.name = m_MarketingData.marketing_code.ToString();
 
-        string str = m_MarketingData.marketing_btnimg;
-        m_DicSprites[SPRITE_TYPE.S_ItemBtnBack].spriteName = str;
+        m_DicSprites[SPRITE_TYPE.S_ItemBtnBack].spriteName = m_MarketingData.marketing_btnimg;
         m_DicSprites[SPRITE_TYPE.S_Logo].spriteName = m_MarketingData.marketing_icon;
         m_DicLables[LABEL_TYPE.L_ItemGemCount].text = m_MarketingData.marketing_purchase.ToString();
         m_DicLables[LABEL_TYPE.L_Name].text = m_MarketingData.marketing_name_id;

@@ -68,14 +68,12 @@ public class ItemSection : MonoBehaviour
 
         // Only the item thumbnail takes its atlas from the section type; the other sprites keep
         // the prefab's atlas.
-        UIAtlas tempAtlas = MonoSingleton<WorldManager>.instance.GetSectionAtlas(m_SectionType);
-        m_DicSprite[SPRITETYPE.SPRITE_ITEM].atlas = tempAtlas;
+        m_DicSprite[SPRITETYPE.SPRITE_ITEM].atlas = MonoSingleton<WorldManager>.instance.GetSectionAtlas(m_SectionType);
     }
 
     private void InitButton()
     {
-        UIEventListener tempEvent = UIEventListener.Get(transform.Find("BtnAdd").gameObject);
-        tempEvent.onClick = OnClickAdd;
+        UIEventListener.Get(transform.Find("BtnAdd").gameObject).onClick = OnClickAdd;
     }
 
     private void UpdateItemSection()
@@ -147,20 +145,17 @@ public class ItemSection : MonoBehaviour
 		{
 			if(data[i].employee_duty == EMPLOYEE_TYPE.DEPARTMENT_MANAGER)
 			{
-				UIAtlas tempAtlas01 = MonoSingleton<WorldManager>.instance.GetEmployeeAtlas(EMPLOYEE_TYPE.DEPARTMENT_MANAGER);
-				m_DicSprite[SPRITETYPE.SPRITE_STAFF01].atlas = tempAtlas01;
+				m_DicSprite[SPRITETYPE.SPRITE_STAFF01].atlas = MonoSingleton<WorldManager>.instance.GetEmployeeAtlas(EMPLOYEE_TYPE.DEPARTMENT_MANAGER);
 				m_DicSprite[SPRITETYPE.SPRITE_STAFF01].spriteName = data[i].employee_numcode.ToString();
 			}
 			else if(data[i].employee_duty == EMPLOYEE_TYPE.DEPARTMENT_DIRECTOR)
 			{
-				UIAtlas tempAtlas01 = MonoSingleton<WorldManager>.instance.GetEmployeeAtlas(EMPLOYEE_TYPE.DEPARTMENT_DIRECTOR);
-				m_DicSprite[SPRITETYPE.SPRITE_STAFF02].atlas = tempAtlas01;
+				m_DicSprite[SPRITETYPE.SPRITE_STAFF02].atlas = MonoSingleton<WorldManager>.instance.GetEmployeeAtlas(EMPLOYEE_TYPE.DEPARTMENT_DIRECTOR);
 				m_DicSprite[SPRITETYPE.SPRITE_STAFF02].spriteName = data[i].employee_numcode.ToString();
 			}
 			else if(data[i].employee_duty == EMPLOYEE_TYPE.DEPARTMENT_SENIOR_DIRECTOR)
 			{
-				UIAtlas tempAtlas01 = MonoSingleton<WorldManager>.instance.GetEmployeeAtlas(EMPLOYEE_TYPE.DEPARTMENT_SENIOR_DIRECTOR);
-				m_DicSprite[SPRITETYPE.SPRITE_STAFF03].atlas = tempAtlas01;
+				m_DicSprite[SPRITETYPE.SPRITE_STAFF03].atlas = MonoSingleton<WorldManager>.instance.GetEmployeeAtlas(EMPLOYEE_TYPE.DEPARTMENT_SENIOR_DIRECTOR);
 				m_DicSprite[SPRITETYPE.SPRITE_STAFF03].spriteName = data[i].employee_numcode.ToString();
 			}
 		}
@@ -317,7 +312,7 @@ public class ItemSection : MonoBehaviour
 		}
 		else if(1 == m_SectionLevelData.section_purchase_type)
 		{
-			return (double)m_SectionLevelData.section_purchase_goldticket;
+			return m_SectionLevelData.section_purchase_goldticket;
 		}
 
 		return 0;

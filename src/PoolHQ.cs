@@ -30,12 +30,12 @@ public class PoolHQ : PoolBase
 		res = Resources.Load<GameObject>("[Prefabs]/[Gui]/ItemHQ");
 
 		// The posts come from the HQ list table, and entries marked hide get no item.
-		int[] df = MonoSingleton<WorldManager>.instance.m_DataManager.m_HQListTable.GetAllHQListID();
+		int[] hqListIds = MonoSingleton<WorldManager>.instance.m_DataManager.m_HQListTable.GetAllHQListID();
 		
-		for(int i = 0; i < df.Length; i++)
+		for(int i = 0; i < hqListIds.Length; i++)
 		{
 			HQListData data;
-			MonoSingleton<WorldManager>.instance.m_DataManager.m_HQListTable.GetTableData(df[i], out data);
+			MonoSingleton<WorldManager>.instance.m_DataManager.m_HQListTable.GetTableData(hqListIds[i], out data);
 
 			if(data.hide.Equals(false))
 			{
@@ -89,8 +89,8 @@ public class PoolHQ : PoolBase
 	public override void Fire(EmployeeData data)
 	{
 		ItemHQ item = m_ListHQObjects.Find(temp => {
-			EmployeeData _V = temp.GetEmployeeData();
-			return _V.employee_numcode.Equals(data.employee_numcode);
+			EmployeeData employeeData = temp.GetEmployeeData();
+			return employeeData.employee_numcode.Equals(data.employee_numcode);
 			});
 
 		if(null != item)
@@ -120,9 +120,9 @@ public class PoolHQ : PoolBase
 			if (( m_ListHQObjects[i].GetEmployeeData().employee_numcode == 0 && m_ListHQObjects[i].GetHQListEmployeeType() == EMPLOYEE_TYPE.DEPARTMENT_DIRECTOR || 
 				  m_ListHQObjects[i].GetHQListEmployeeType() == EMPLOYEE_TYPE.DEPARTMENT_SENIOR_DIRECTOR) )
 			{
-				// The post is passed isFind = true when no HQ department manager covers the
+				// The post is passed isLock = true when no HQ department manager covers the
 				// department it needs.
-				bool isFind = true;
+				bool isLock = true;
 
 				for(int j = 0; j < m_GuiPopupStaff.m_ListHQ.Count; j++)
 				{
@@ -130,13 +130,13 @@ public class PoolHQ : PoolBase
 					{
 						if(m_ListHQObjects[i].GetNeeedDepartMentType() == m_GuiPopupStaff.m_ListHQ[j].employee_department)
 						{
-							isFind = false;
+							isLock = false;
 							break;
 						}
 					}
 				}
 
-				m_ListHQObjects[i].OnOffItem(false, isFind);
+				m_ListHQObjects[i].OnOffItem(false, isLock);
 			}
 			else
 				m_ListHQObjects[i].OnOffItem(false, false);

@@ -77,8 +77,8 @@ public class PoolSales : PoolBase
 	public override void Fire(EmployeeData data)
 	{
 		ItemSales item = m_ListSalesObjects.Find(temp => {
-			EmployeeData _V = temp.GetEmployeeData();
-			return _V.employee_numcode.Equals(data.employee_numcode);
+			EmployeeData employeeData = temp.GetEmployeeData();
+			return employeeData.employee_numcode.Equals(data.employee_numcode);
 			});
 
 		if(null != item)
