@@ -902,12 +902,12 @@ public class Player
                 resultCodeIndex = Random.Range(0, m_DataFloorShop.Count);
             }
 
-            DataShopInfo[] tems = m_DataFloorShop[resultCodeIndex].m_DataShopInfo;
-            for (int j = 0; j < tems.Length; j++)
+            DataShopInfo[] floorShopInfos = m_DataFloorShop[resultCodeIndex].m_DataShopInfo;
+            for (int j = 0; j < floorShopInfos.Length; j++)
             {
-                if (tems[j].section_numcode != -1)
+                if (floorShopInfos[j].section_numcode != -1)
                 {
-                    listSections.Add(tems[j].section_numcode);
+                    listSections.Add(floorShopInfos[j].section_numcode);
                 }
             }
         }
@@ -1936,8 +1936,7 @@ public class Player
             int getIndex = -1;
             for (int i = 0; i < m_DataMarketing.Count; i++)
             {
-                PrefMarketingInfo info = m_DataMarketing[i];
-                if (info.marketingNumber.Equals(section_numcode))
+                if (m_DataMarketing[i].marketingNumber.Equals(section_numcode))
                 {
                     Game game = (Game)WorldManager.instance.GetCurSceneName();
                     game.GetMarketingIconManager().RemoveMarketingIcon(m_DataMarketing[i].marketingIndex, m_DataMarketing[i].marketingNumber);
