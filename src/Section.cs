@@ -1063,14 +1063,14 @@ public class Section : MonoBehaviour
                     }
 				}
 
-                // Integer here but float in OnClickMoney; totalTime is at least 1 because cnt100
+                // Integer here but float in OnClickMoney; coinCount is at least 1 because cnt100
                 // is never 0, so the step division is defined.
-                int totalTime = (cnt100000 + cnt10000 + cnt1000 + cnt100);
+                int coinCount = (cnt100000 + cnt10000 + cnt1000 + cnt100);
 
                 float minTime = 0.8f;
                 // Coins start 0.8s out and are spaced across at most 0.6s in total. Example: 5
                 // coins -> step 0.1, times 0.9 to 1.3.
-                float maxTime = 0.1f * totalTime;
+                float maxTime = 0.1f * coinCount;
                 float curTime = minTime;
 
                 if (maxTime > 0.6f)
@@ -1078,25 +1078,25 @@ public class Section : MonoBehaviour
 
                 for (int count = 0; count < cnt100000; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(m_DicButtons[BTN_NAME.MONEY].GetPathGold(), (int)m_SectionMoney, curTime , 3));
                 }
 
                 for (int count = 0; count < cnt10000; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(m_DicButtons[BTN_NAME.MONEY].GetPathGold(), (int)m_SectionMoney, curTime , 2) );
                 }
 
                 for (int count = 0; count < cnt1000; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(m_DicButtons[BTN_NAME.MONEY].GetPathGold(), (int)m_SectionMoney, curTime , 1) );
                 }
 
                 for (int count = 0; count < cnt100; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(m_DicButtons[BTN_NAME.MONEY].GetPathGold(), (int)m_SectionMoney, curTime , 0) );
                 }
             }
@@ -1199,10 +1199,10 @@ public class Section : MonoBehaviour
                     }
                 }
 
-                float totalTime = (cnt100000 + cnt10000 + cnt1000 + cnt100);
+                float coinCount = (cnt100000 + cnt10000 + cnt1000 + cnt100);
 
                 float minTime = 0.8f;
-                float maxTime = 0.1f * totalTime;
+                float maxTime = 0.1f * coinCount;
                 float curTime = minTime;
 
                 if (maxTime > 0.6f)
@@ -1210,25 +1210,25 @@ public class Section : MonoBehaviour
 
                 for (int count = 0; count < cnt100000; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(moneyObj, (int)m_SectionMoney, curTime , 3) );
                 }
 
                 for (int count = 0; count < cnt10000; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(moneyObj, (int)m_SectionMoney, curTime , 2) );
                 }
 
                 for (int count = 0; count < cnt1000; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(moneyObj, (int)m_SectionMoney, curTime , 1) );
                 }
 
                 for (int count = 0; count < cnt100; count++)
                 {
-                    curTime += (maxTime / totalTime);
+                    curTime += (maxTime / coinCount);
                     StartCoroutine(DesyroyDirGold(moneyObj, (int)m_SectionMoney, curTime , 0) );
                 }
             }

@@ -358,7 +358,7 @@ public class SectionManager : MonoBehaviour {
 				}
 				// Staff contracts last one day from their stored start time; those at zero or less
 				// are removed together after the scan.
-				int remainTime = Util.GetRemainTime (Define.ONEDAY_SECOND, (int)m_DataFloorShop [i].m_DataStaffs [j].GetTime ());
+				int remainTime = Util.GetRemainTime (Define.ONEDAY_SECOND, m_DataFloorShop [i].m_DataStaffs [j].GetTime ());
 				if (remainTime <= 0) {
 					expirePayableDatas.Add (m_DataFloorShop [i].m_DataStaffs [j]);
 				}
