@@ -126,9 +126,7 @@ public class AchieveTable : CsvParser
         if (dicAchieveTable.ContainsKey(achieveKey))
         {
             // Integer division drops the level part: 1003005 gives type 3.
-            ACHIEVE_TYPE type = (ACHIEVE_TYPE)((achieveKey - 1000000) / 1000);
-
-            return type;
+            return (ACHIEVE_TYPE)((achieveKey - 1000000) / 1000);
         }
         return ACHIEVE_TYPE.NONE;
     }

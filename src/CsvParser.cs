@@ -52,8 +52,7 @@ public class CsvParser
 	}
 
 	/// <summary>
-	/// Rows up to and including startLine are treated as headers. The last of them becomes the
-	/// header row.
+	/// Rows before startLine are skipped, and row startLine becomes the header row.
 	/// </summary>
 	public void LoadFile(string filePath , int startLine )
 	{

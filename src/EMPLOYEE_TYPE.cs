@@ -84,8 +84,9 @@ public struct EmployeeData
     public int employee_lock_def;
     public int employee_lock_general;
     /// <summary>
-    /// The lock and unlock department fields are DEPARTMENT_TYPE, so -1 (DP_NONE) and 10–21 are
-    /// their valid values. Their int twins in SectionLevelData compare against the same numbers.
+    /// The lock and unlock department fields are DEPARTMENT_TYPE, so -1 (DP_NONE), 0 (DP_ADVISOR)
+    /// and 10–21 are their valid values. Their int twins in SectionLevelData compare against the
+    /// same numbers.
     /// </summary>
     public DEPARTMENT_TYPE employee_lock_dept;
     public DEPARTMENT_TYPE employee_unlock_dept_code;

@@ -253,11 +253,11 @@ public class People : MonoBehaviour
 		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
 		
 
-		Vector3 _temp 	= new Vector3();
+		Vector3 viewportPoint 	= new Vector3();
 		
-		_temp = gameScene.GetCameraManager().GetCamera(CAMERATYPE.TYPE_GAME).WorldToViewportPoint(target);
+		viewportPoint = gameScene.GetCameraManager().GetCamera(CAMERATYPE.TYPE_GAME).WorldToViewportPoint(target);
 		
-		Vector3 dirPos = gameScene.GetCameraManager().GetUICamera().ViewportToWorldPoint(_temp);;
+		Vector3 dirPos = gameScene.GetCameraManager().GetUICamera().ViewportToWorldPoint(viewportPoint);;
 		
 		dirPos.z = 0;
 		return dirPos;

@@ -232,8 +232,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 		if(m_PoolPeople.ContainsKey(PEOPLE_TYPE.VIP01))
 		{
 
-			People_Vip temp = ((People_Vip)m_PoolPeople[PEOPLE_TYPE.VIP01]);
-			int floor = temp.GetIndexFloor();
+			int floor = ((People_Vip)m_PoolPeople[PEOPLE_TYPE.VIP01]).GetIndexFloor();
 			Debug.Log(" ==SetVipFocus ==" + floor + 1);
 			cam.SetDirCameraGamePos(floor + 1);
 		}
@@ -397,8 +396,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 					PEOPLE_TYPE type = (PEOPLE_TYPE)UnityEngine.Random.Range(0, (int)PEOPLE_TYPE.MAX);
 					
 					List<int> datas = new List<int>();
-					int _level = MonoSingleton<WorldManager>.instance.m_Player.GetPlayerLevel();
-					MonoSingleton<WorldManager>.instance.m_DataManager.m_CustomerTable.GetAllCustomerCode(_level,ref datas);
+					MonoSingleton<WorldManager>.instance.m_DataManager.m_CustomerTable.GetAllCustomerCode(MonoSingleton<WorldManager>.instance.m_Player.GetPlayerLevel(),ref datas);
 					CustomerData data;
 					for(int i = 0 ; i < datas.Count ; i++)
 					{
@@ -430,8 +428,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 					PEOPLE_TYPE type = (PEOPLE_TYPE)UnityEngine.Random.Range(0, (int)PEOPLE_TYPE.MAX);
 					
 					List<int> datas = new List<int>();
-					int _level = MonoSingleton<WorldManager>.instance.m_Player.GetPlayerLevel();
-					MonoSingleton<WorldManager>.instance.m_DataManager.m_CustomerTable.GetAllCustomerCode(_level,ref datas);
+					MonoSingleton<WorldManager>.instance.m_DataManager.m_CustomerTable.GetAllCustomerCode(MonoSingleton<WorldManager>.instance.m_Player.GetPlayerLevel(),ref datas);
 					CustomerData data;
 					for(int i = 0 ; i < datas.Count ; i++)
 					{

@@ -164,26 +164,26 @@ public class People_Dog : People
 		}
 
 		// 속도 기본값 설정
-		float dist;
+		float destTime;
 
 		if(m_IsFirstMove)
 		{
 			speed = 2f;
 			// First leg is timed from the off-screen edge at 288 units per second; e.g. a 576-unit
 			// leg takes 2 seconds.
-			dist			=		Mathf.Abs(destPosX - ((m_Direction == DIRECTION.LEFT) ? LEFT_XPOS : RIGHT_XPOS))/SPEED_TIME_MIN;
+			destTime			=		Mathf.Abs(destPosX - ((m_Direction == DIRECTION.LEFT) ? LEFT_XPOS : RIGHT_XPOS))/SPEED_TIME_MIN;
 		}
 		else
 		{
 			speed = 1f;
-			dist			=		Mathf.Abs(destPosX - lastDestPosX)/SPEED_TIME_MAX;
+			destTime			=		Mathf.Abs(destPosX - lastDestPosX)/SPEED_TIME_MAX;
 		}
 
 		// Same target as last time gives a zero-length tween, so the next Look/Wait cycle follows
 		// at once.
 		if(!m_IsFirstMove && destPosX == lastDestPosX)
 		{
-			dist = 0;
+			destTime = 0;
 		}
 
 		// Cleared here so every later Walk picks a slot inside the chosen shop's section.
@@ -191,7 +191,7 @@ public class People_Dog : People
 		lastDestPosX = destPosX;
 
 		walkInfo.Add( str_position			, destPos 					);	// 이동 경로
-		walkInfo.Add( str_time				, dist						);	// 이동 시간
+		walkInfo.Add( str_time				, destTime						);	// 이동 시간
 		walkInfo.Add( str_delay				, time						);	// 딜레이 시간
 		walkInfo.Add( str_islocal			, true						);	// local 좌표이동
 		walkInfo.Add( str_onstart			, str_ChangeAnimatorSpeed	);	// 애니메이 속도 바꾸기
@@ -303,10 +303,10 @@ public class People_Dog : People
 					// leaves through CompleteWalk.
 					destPosX = (m_Direction == DIRECTION.LEFT) ? RIGHT_XPOS : LEFT_XPOS;
 					Vector3 destPos = new Vector3(destPosX, myTF.localPosition.y, 0f);
-					float dist = Mathf.Abs(destPosX - this.transform.localPosition.x)/SPEED_TIME_MIN;
+					float destTime = Mathf.Abs(destPosX - this.transform.localPosition.x)/SPEED_TIME_MIN;
 
 					walkInfo.Add( str_position			, destPos 					);	// 이동 경로
-					walkInfo.Add( str_time				, dist						);	// 이동 시간
+					walkInfo.Add( str_time				, destTime						);	// 이동 시간
 					walkInfo.Add( str_islocal			, true						);	// local 좌표이동
 					walkInfo.Add( str_onstart			, str_ChangeAnimatorSpeed	);	// 애니메이 속도 바꾸기
 					walkInfo.Add( str_oncomplete		, str_CompleteWalk			);	// 완료 이벤트

@@ -129,10 +129,10 @@ public class People_Normal : People {
 		speed = UnityEngine.Random.Range(1f, 1.2f);
 		// Base rate 86.4 units per second, divided by a speed of 1 to 1.2; e.g. 432 units at speed
 		// 1.2 takes about 4.2 seconds.
-		float dist			=		Mathf.Abs(destPosX - ((m_Direction == DIRECTION.LEFT) ? LEFT_XPOS : RIGHT_XPOS))/86.4f/speed;
+		float destTime			=		Mathf.Abs(destPosX - ((m_Direction == DIRECTION.LEFT) ? LEFT_XPOS : RIGHT_XPOS))/86.4f/speed;
 
 		walkInfo.Add( str_position			, destPos 					);	// 이동 경로
-		walkInfo.Add( str_time				, dist						);	// 이동 시간
+		walkInfo.Add( str_time				, destTime						);	// 이동 시간
 		walkInfo.Add( str_delay				, time						);	// 딜레이 시간
 		walkInfo.Add( str_islocal			, true						);	// local 좌표이동
 		walkInfo.Add( str_onstart			, str_ChangeAnimatorSpeed	);	// 애니메이 속도 바꾸기
@@ -167,11 +167,11 @@ public class People_Normal : People {
 		ChangeAnimatorSpeed(speed * 0.5f);
 
 		speed = speed * 1.2f;
-		float dist = Mathf.Abs(destPosX - lastDestPosX)/86.4f/speed;
+		float destTime = Mathf.Abs(destPosX - lastDestPosX)/86.4f/speed;
 		lastDestPosX = destPosX;
 
 		walkInfo.Add( str_position		, destPos 						);	// 이동 경로
-		walkInfo.Add( str_time			, dist							);	// 이동 시간
+		walkInfo.Add( str_time			, destTime							);	// 이동 시간
 		walkInfo.Add( str_delay			, time							);	// 딜레이 시간
 		walkInfo.Add( str_islocal		, true							);	// local 좌표이동
 		walkInfo.Add( str_onstart		, str_ChangeAnimatorSpeed		);	// 애니메이 속도 바꾸기

@@ -24,8 +24,7 @@ public struct StoreData
     public int str_exp_spc;
     public int str_up_sp;
     /// <summary>
-    /// Cash costs are double while gold costs are int, the same split used in EmployeeData and
-    /// SectionLevelData.
+    /// Cash costs are double while gold costs are int, the same split used in EmployeeData.
     /// </summary>
     public double str_up_csh;
     public int str_up_gd;

@@ -12,7 +12,6 @@ public class Str : MonoSingleton<Str> {
 	public TextSectionTable m_TextTable;						// 멀티랭귀지 텍스트
 	public List<Dictionary<string, string>> strList = new List<Dictionary<string, string>>();	// 스트링 목록 딕셔너리
 	private LANGUAGE_TYPE curLanguageType;						// 현재 언어 타입
-	private static Dictionary<string, int> xi;
 
 	/*
 	 * 스트링 초기화
@@ -55,8 +54,7 @@ public class Str : MonoSingleton<Str> {
 		LoadLanguageType ();
 		// MAX from the loader means no saved choice, so the device language is used and saved.
 		if (curLanguageType == LANGUAGE_TYPE.MAX) {
-			string sl = Application.systemLanguage.ToString ();
-			SetLanguageType (sl);
+			SetLanguageType (Application.systemLanguage.ToString ());
 		}
 	}
 
