@@ -146,16 +146,16 @@ public class IronSourceManager : MonoBehaviour {
 				marketingData.marketing_value = 1000;
 				marketingData.marketing_purchase = 0;
 
-				int[] nows = WorldManager.instance.m_Player.GetAllSections();
-				if (nows.Length > 0)
+				int[] allSections = WorldManager.instance.m_Player.GetAllSections();
+				if (allSections.Length > 0)
 				{
-					// Every owned section gets its own saved entry with the same end time; when
+					// Every owned section gets its own saved entry; when
 					// GetAllSections returns no sections, nothing is saved.
-					for(int i=0; i<nows.Length; ++i)
+					for(int i=0; i<allSections.Length; ++i)
 					{
 						PrefMarketingInfo preInfo;
 						preInfo.marketingIndex = marketingData.marketing_code;
-						preInfo.marketingNumber = nows[i];
+						preInfo.marketingNumber = allSections[i];
 						preInfo.endTime = Util.GetNowUnixTimeInt() + marketingData.marketing_second;
 						WorldManager.instance.m_Player.SaveMarketing(preInfo);
 					}
