@@ -772,7 +772,7 @@ public class GuiGameTop : MonoBehaviour
         float startTime = Time.time;
         while (true)
         {
-            // CheckCsiGrade reads five thresholds, indexes 1 to 4, so with fewer than five entries
+            // CheckCsiGrade reads four thresholds, indexes 1 to 4, so with fewer than five entries
             // it stops for good and satisfaction neither drops nor gets graded.
             if (listCsiGrade.Count < 5)
             {
