@@ -386,8 +386,8 @@ public class GuiPopupStaff : MonoBehaviour
 
     public void UpdateAddHQ(EmployeeData data)
     {
-        // Contains uses the type's default equality. Two separate objects with the same code both
-        // count as new here.
+        // EmployeeData is a struct, so Contains compares every field. A second copy of the same
+        // table row counts as already present and is not added again.
         if (false == m_ListHQ.Contains(data))
         {
             m_ListHQ.Add(data);
@@ -932,8 +932,7 @@ public class GuiPopupStaff : MonoBehaviour
         public void OnOffTabButton(bool b)
         {
             // The selected tab uses the pop_tab02 sprite and the unselected tabs use pop_tab01.
-            string tempFileName = b == true ? "pop_tab02" : "pop_tab01";
-            backSprite.spriteName = tempFileName;
+            backSprite.spriteName = b == true ? "pop_tab02" : "pop_tab01";
         }
     }
 }
