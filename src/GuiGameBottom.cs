@@ -322,8 +322,7 @@ public class GuiGameBottom : MonoBehaviour
     // EventListener
     public void OnClickHQ(GameObject obj)
     {
-        // HQ alone accepts a null sender, so code can open the popup without a click. The other
-        // handlers pass obj straight to Util.DirOnClickUI.
+        // A null sender means a call from code rather than a click, so the press effect is skipped.
         if (null != obj)
         {
             Util.DirOnClickUI(obj, 0.3f);

@@ -184,7 +184,7 @@ public class GuiPopupOption : MonoBehaviour
 		if(null == m_GuiPopupLanguage)
 		{
 			GameObject res = Resources.Load<GameObject>("[Prefabs]/[Gui]/UIPopup_S60_Language");
-			GameObject go = Instantiate(res) as GameObject;
+			GameObject go = Instantiate(res);
 			m_GuiPopupLanguage = go.AddComponent<GuiPopupLanguage>();
 			m_GuiPopupLanguage.Init(this);
 		}

@@ -90,7 +90,7 @@ public class GuiPopupSales : MonoBehaviour
 		{
 			for (int i = 0; i < MAX_POOL; i++) 
 			{
-				GameObject go = Instantiate(res) as GameObject;
+				GameObject go = Instantiate(res);
 				go.transform.parent = m_Grid.transform;
 				go.transform.localScale = Vector3.one;
 				
@@ -159,7 +159,7 @@ public class GuiPopupSales : MonoBehaviour
 		StartCoroutine("CreateItemSaleStaff", name);
 		OnOffGuiPopupSales(true);
 		
-		// Runs once now for the empty grid; CreateItem repositions again after each item.
+		// Runs again now that the pop-up is shown; CreateItem also repositions after each item.
 		UpdateScroll();
 	}
 	
@@ -309,7 +309,7 @@ public class GuiPopupSales : MonoBehaviour
 		{
 			// New items are added to the pool and m_ListIndex is advanced past them, so this
 			// branch is only reached after the pool is used up.
-			GameObject go = Instantiate(res) as GameObject;
+			GameObject go = Instantiate(res);
 			go.transform.parent = m_Grid.transform;
 			go.transform.localScale = Vector3.one;
 			tempItem = go.AddComponent<ItemSaleStaff>();

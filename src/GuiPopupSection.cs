@@ -339,16 +339,16 @@ public class GuiPopupSection : MonoBehaviour
 
 	public void UpdateOnCanSectionIcon()
 	{
-		bool b = false;
+		bool showEmployee = false;
 
 		// The employee button appears only when the pool reports no placeable section icons.
 		if(m_ItemSectionPool.CanSectionIcon() <= 0)
 		{
-			b = true;
+			showEmployee = true;
 		}
 
 		//StaffBtn
-		OnOffBtnEmployee(b);
+		OnOffBtnEmployee(showEmployee);
 	}
 
 	public void UpdateOffCanSectionIcon()
