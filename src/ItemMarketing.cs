@@ -42,7 +42,7 @@ public class ItemMarketing : MonoBehaviour
     }
 
     /// <summary>
-    /// Lookups, children and the click listener are wired only on the first call, so a pooled card
+    /// The child lookups and the click listener are wired only on the first call, so a pooled card
     /// can be re-initialised with another key without adding a second UIEventListener.
     /// </summary>
     public void Init(int key)

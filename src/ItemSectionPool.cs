@@ -66,7 +66,7 @@ public class ItemSectionPool : MonoBehaviour
     public void UpdatePoolItemSection(SectionLevelData updateData)
     {
         // Relies on res being loaded by InitPoolItemSection first.
-        GameObject tempItemObject = GameObject.Instantiate(res) as GameObject;
+        GameObject tempItemObject = GameObject.Instantiate(res);
         tempItemObject.transform.parent = m_UIGrid.transform;
         tempItemObject.transform.localScale = Vector3.one;
         tempItemObject.gameObject.SetActive(false);
@@ -80,7 +80,7 @@ public class ItemSectionPool : MonoBehaviour
     {
         for (int i = 0; i < resultData.Count; i++)
         {
-            GameObject tempItemObject = GameObject.Instantiate(Resources.Load("[Prefabs]/[Gui]/ItemSection") as GameObject) as GameObject;
+            GameObject tempItemObject = GameObject.Instantiate(Resources.Load("[Prefabs]/[Gui]/ItemSection") as GameObject);
             tempItemObject.transform.parent = m_UIGrid.transform;
             tempItemObject.transform.localScale = Vector3.one;
             ItemSection tempItemSection = tempItemObject.AddComponent<ItemSection>();

@@ -49,8 +49,8 @@ public class PoolApplicant : PoolBase
 				EmployeeData data;
 				MonoSingleton<WorldManager>.instance.m_DataManager.m_EmployeeTable.GetData(10511000, out data);
 
-				// The fixed applicant is named "0000" while the other items keep their
-				// instantiated names.
+				// The fixed applicant is renamed "0000" after Init, in place of the time-stamped
+				// name that Init gives the other items.
 				CreateItemApplicant(data).name = "0000";
 				MaxSlotApplicant--;
 			}
@@ -63,7 +63,7 @@ public class PoolApplicant : PoolBase
 
 	public void CreateInitItemApplicant()
 	{
-		GameObject itemApplicant = Instantiate(res) as GameObject;
+		GameObject itemApplicant = Instantiate(res);
 		itemApplicant.transform.parent = m_Grid.transform;
 		itemApplicant.transform.localScale = Vector3.one;
 
@@ -78,7 +78,7 @@ public class PoolApplicant : PoolBase
 
 	GameObject CreateItemApplicant(EmployeeData data)
 	{
-		GameObject itemApplicant = Instantiate(res) as GameObject;
+		GameObject itemApplicant = Instantiate(res);
 		itemApplicant.transform.parent = m_Grid.transform;
 		itemApplicant.transform.localScale = Vector3.one;
 	
@@ -105,8 +105,8 @@ public class PoolApplicant : PoolBase
 			else
 				m_ReadyObjects[i].SetActiveItem(false);
 		}
-		// Both source lists are emptied here. The items survive only through refreshItemApplicant,
-		// which puts them back into m_ReadyObjects below.
+		// Each source list is emptied after its loop. The items survive only through
+		// refreshItemApplicant, which puts them back into m_ReadyObjects below.
 		m_ReadyObjects.RemoveRange(0, m_ReadyObjects.Count);
 
 		// Used
@@ -287,7 +287,7 @@ public class PoolApplicant : PoolBase
 				MonoSingleton<WorldManager>.instance.m_DataManager.m_EmployeeTable.GetEmployeeType(allCode[i]) == EMPLOYEE_TYPE.DEPARTMENT_DIRECTOR || 
 				MonoSingleton<WorldManager>.instance.m_DataManager.m_EmployeeTable.GetEmployeeType(allCode[i]) == EMPLOYEE_TYPE.DEPARTMENT_SENIOR_DIRECTOR)
 			{
-				bool isFind = true;
+				bool isRemove = true;
 				DEPARTMENT_TYPE type = MonoSingleton<WorldManager>.instance.m_DataManager.m_EmployeeTable.GetNeedDepartMentType(allCode[i]);
 				// A director code is kept only if some HQ department manager covers the department
 				// it needs.
@@ -297,13 +297,13 @@ public class PoolApplicant : PoolBase
 					{
 						if(type == m_GuiPopupStaff.m_ListHQ[j].employee_department)
 						{
-							isFind = false;
+							isRemove = false;
 							break;
 						}
 					}
 				}
 
-				if (isFind)
+				if (isRemove)
 					allCode.Remove(allCode[i]);
 			}
 		}

@@ -39,7 +39,7 @@ public class PoolHQ : PoolBase
 
 			if(data.hide.Equals(false))
 			{
-				GameObject itemHQ = Instantiate(res) as GameObject;
+				GameObject itemHQ = Instantiate(res);
 				itemHQ.transform.parent = m_Grid.transform;
 				itemHQ.transform.localScale = Vector3.one;
 				ItemHQ item = itemHQ.AddComponent<ItemHQ>();

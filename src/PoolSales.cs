@@ -117,7 +117,7 @@ public class PoolSales : PoolBase
 			m_ListSalesObjects.Add(item);
 			m_ListRemoveSalesObjects.Remove(item);
 		}else{
-			GameObject itemSales = Instantiate(res) as GameObject;
+			GameObject itemSales = Instantiate(res);
 			if(data.GetUsed())
 			{
 				itemSales.transform.parent = m_UsedGrid.transform;

@@ -66,9 +66,9 @@ public class TipBox : MonoSingleton<TipBox>
             OnOffTipBox( false );
         }
 
-        // Out-of-range indexes wrap instead of throwing: -1 becomes MAX_TIP_IDX - 1, and
-        // MAX_TIP_IDX or more becomes 0. Only one step of wrap is applied, so 2 * MAX_TIP_IDX
-        // still yields 0, not a modulo.
+        // Out-of-range indexes wrap instead of throwing: any negative index becomes
+        // MAX_TIP_IDX - 1, and MAX_TIP_IDX or more becomes 0. This is not a modulo, so
+        // MAX_TIP_IDX + 1 yields 0, not 1.
         m_CurIndex = index;
         if (0 > m_CurIndex) {
             m_CurIndex = Define.MAX_TIP_IDX - 1;

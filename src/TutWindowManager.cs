@@ -22,7 +22,7 @@ public class TutWindowManager : MonoSingleton<TutWindowManager>
     {
         if( null == m_TutWindow )
         {
-            m_TutWindow = GameObject.Instantiate( Resources.Load("[Prefabs]/[Gui]/TutWindow") as GameObject ) as GameObject;
+            m_TutWindow = GameObject.Instantiate( Resources.Load("[Prefabs]/[Gui]/TutWindow") as GameObject );
 
             m_WindowTF = m_TutWindow.transform.Find("Anchor/Window");
             m_ArrowTF = m_TutWindow.transform.Find("Anchor/Window/Arrow");
