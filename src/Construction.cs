@@ -209,7 +209,7 @@ public class Construction : MonoBehaviour {
 	//	클릭 이벤트	
 	public void OnClickConstruction (GameObject obj) {
 		//	팝업 : 건축 중 팝업 호출
-		Game scene = (Game)WorldManager.instance.GetCurSceneName();
+		Game scene = (Game)WorldManager.instance.GetCurScene();
 		scene.GetGuiManagerGame().m_GuiPopupConstruction.OpenGuiPopupConstruction(this, new GuiPopupConstruction.CallBackFunc(CallBackFunc), m_ConstructionData.GetSectionNumCode(), m_ConstructionData.GetSectionLevel(),m_ConstructionData.GetTime());
 	}
 	

@@ -58,7 +58,7 @@ public class GuiGameTop : MonoBehaviour
         myTF = GetComponent<Transform>();
 
         m_GuiManager_Game = guiGame;
-        m_game = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+        m_game = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 
         m_UnityAdsManager = GameObject.Find("AdsManager").GetComponent<UnityAdsManager>();
         m_IronSourceManager = GameObject.Find("AdsManager").GetComponent<IronSourceManager>();

@@ -126,7 +126,7 @@ public class GuiPopupLanguage : MonoBehaviour
         MonoSingleton<SoundManager>.instance.OnOffBGM(false, false);
 
         // The cast assumes the current scene is a Game; any other scene throws here.
-        Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+        Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
         game.GetSectionManager().SetStartTime();
 
         // Loading this scene restarts the game, so nothing after the language change in this popup

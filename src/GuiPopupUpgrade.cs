@@ -380,7 +380,7 @@ public class GuiPopupUpgrade : MonoBehaviour
         // 1.0 gives 283.
         if ( MonoSingleton<WorldManager>.instance.m_Player.GetCheckMarketValue( m_DataFloorShop.m_DataShopInfo[m_ShopIndex].section_numcode) > 1)
         {
-            Game game = MonoSingleton<WorldManager>.instance.GetCurSceneName() as Game;
+            Game game = MonoSingleton<WorldManager>.instance.GetCurScene() as Game;
             GuiPopupStaff guiPopupStaff = game.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff();
             // The 1.0 starting value is overwritten at once by the staff popup's value, so the
             // popup's factor is always what gets used.

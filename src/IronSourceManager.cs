@@ -101,7 +101,7 @@ public class IronSourceManager : MonoBehaviour {
 			{
 				// The doubled amount is read when the reward arrives, not when the ad was
 				// requested; ret*2 is credited, for example 1,500 idle cash credits 3,000.
-				Game m_game = (Game)WorldManager.instance.GetCurSceneName();
+				Game m_game = (Game)WorldManager.instance.GetCurScene();
 				int ret = m_game.GetSectionManager().GetFinalIdleCash();
 				m_game = null;
 				Destroy(m_game);
@@ -200,7 +200,7 @@ public class IronSourceManager : MonoBehaviour {
 				curRewardType = REWARD_TYPE.BOOST;
 				break;
 			}
-			Game m_game = (Game)WorldManager.instance.GetCurSceneName();
+			Game m_game = (Game)WorldManager.instance.GetCurScene();
 			// Marks the app pause that the ad brings, so coming back from it offers no idle cash.
 			m_game.GetSectionManager().SetAdsPause(true);
 			m_game = null;

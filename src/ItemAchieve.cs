@@ -257,7 +257,7 @@ private enum SPRITE_TYPE{
                 prefAchieveInfos.Add(newInfo);
                 PrefData.PrefManager.instance.SavePrefAchieve(prefAchieveInfos);
                 WorldManager.instance.m_Player.SetGoldTicket(goldTicket, true);
-                Game curScene = (Game)WorldManager.instance.GetCurSceneName();
+                Game curScene = (Game)WorldManager.instance.GetCurScene();
                 GuiPopupAchieve guiPopupAchieve = curScene.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupAchieve();
                 guiPopupAchieve.UpdateNextAchieve();
             }
@@ -274,7 +274,7 @@ private enum SPRITE_TYPE{
         {
             return Define.NO_POSITION;
         }
-        Game curScene = (Game)WorldManager.instance.GetCurSceneName();
+        Game curScene = (Game)WorldManager.instance.GetCurScene();
         Vector3 position = curScene.GetCameraManager().GetCamera(CAMERATYPE.TYPE_GAME).WorldToViewportPoint(target);
         Vector3 uiPosition = curScene.GetCameraManager().GetUICamera().ViewportToWorldPoint(position);
         uiPosition.z = 0f;
@@ -289,7 +289,7 @@ private enum SPRITE_TYPE{
     {
         SoundManager.instance.Play(CLIP_NAME.GOLD);
         Transform btnSection = myTF.Find("BtnSection");
-        Game curScene = (Game)WorldManager.instance.GetCurSceneName();
+        Game curScene = (Game)WorldManager.instance.GetCurScene();
         float time = 2f;
         Transform target = Util.CreateObject("[Prefabs]/[Gui]/GoldTicket", btnSection, Vector3.zero, 1f);
         target.parent = btnSection;

@@ -248,7 +248,7 @@ SPRITE_ICON=0}
         {
             if( 3 == MonoSingleton<WorldManager>.instance.GetTutSeq() )
             {
-                Game curScene = ( Game )MonoSingleton<WorldManager>.instance.GetCurSceneName();
+                Game curScene = ( Game )MonoSingleton<WorldManager>.instance.GetCurScene();
                 GuiPopupStaff p_GuiPopupStaff   = curScene.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff();
                 p_GuiPopupStaff.OnClickClose( null );
                 MonoSingleton<TutWindowManager>.instance.NextTut( true );

@@ -174,7 +174,7 @@ public class ItemMarketing : MonoBehaviour
         // Counted once per purchase, however many sections receive the boost.
         MonoSingleton<WorldManager>.instance.m_Player.SetAchieveCount(ACHIEVE_TYPE.MARKET_COUNT, 1);
         
-        Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+        Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
         game.GetGuiManagerGame().m_GuiGameBottom.OnOffGuiPopupMarketing(false);
         // Turns off the top bar's boost display, if on, and shows the bonus display instead.
         if (game.GetGuiManagerGame().m_GuiGameTop.GetActiveBoost())

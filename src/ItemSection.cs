@@ -294,7 +294,7 @@ public class ItemSection : MonoBehaviour
             // At tutorial step 5 buying a card closes the popup and advances the tutorial.
             if (true == Define.IS_TUT && 5 == MonoSingleton<WorldManager>.instance.GetTutSeq())
             {
-                Game tempGame = (Game) MonoSingleton<WorldManager>.instance.GetCurSceneName();
+                Game tempGame = (Game) MonoSingleton<WorldManager>.instance.GetCurScene();
                 tempGame.GetGuiManagerGame().m_GuiPopupSection.OnClickClose(null);
                 MonoSingleton<TutWindowManager>.instance.NextTut(true);
             }

@@ -45,7 +45,7 @@ public class MarketingIconManager : UnityEngine.MonoBehaviour
 		for (int i = 0; i < m_IconData.Count; ++i)	ObjectPool.instance.PushToPool(m_ResIcon, m_IconData[i].m_Icon);
 		m_IconData.Clear();
 
-		m_Game = (Game)WorldManager.instance.GetCurSceneName();
+		m_Game = (Game)WorldManager.instance.GetCurScene();
 
 		if(null == m_syncIconAnimation)
 		{

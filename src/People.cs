@@ -250,7 +250,7 @@ public class People : MonoBehaviour
 			return Define.NO_POSITION;
 		}
 
-		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 		
 
 		Vector3 viewportPoint 	= new Vector3();
@@ -280,7 +280,7 @@ public class People : MonoBehaviour
 		if(MonoSingleton<WorldManager>.instance.m_CurSceneType == SCENE_TYPE.SCENE_GAME)
 		{
 			
-			Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+			Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 
 			float dirTime = 1.0f;
 			

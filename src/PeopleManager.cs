@@ -82,7 +82,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 		if(null == m_GameLayer)
 		{
 			
-			Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+			Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 	
 			m_GameLayer = gameScene.GetGuiManagerGame().m_GameLayer.GetLayer(GAME_LAYER.LAYER_GAME);
 		}
@@ -99,7 +99,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 
 	public void GoDog(bool isDog)
 	{
-		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 		
 		if(!gameScene.GetGuiManagerGame().m_GuiGameTop.GetDogCreate())
 		{
@@ -218,7 +218,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 
 		if(m_Energy <= 0)
 		{
-			Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+			Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 			
 			gameScene.GetGuiManagerGame().m_GuiGameBottom.OnOffVipBtn(false);
 		}
@@ -226,7 +226,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 
 	public void SetVipFocus()
 	{
-		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 		ControlCameraGame cam = (ControlCameraGame)gameScene.GetCameraManager().GetCameraType(CAMERATYPE.TYPE_GAME);
 		
 		if(m_PoolPeople.ContainsKey(PEOPLE_TYPE.VIP01))
@@ -302,7 +302,7 @@ public class PeopleManager : MonoSingleton<PeopleManager>
 	/// </summary>
 	public void GoPeople(bool isVIP)
 	{
-		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+		Game gameScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 		
 		if(!gameScene.GetGuiManagerGame().m_GuiGameTop.GetVipCreate())
 		{

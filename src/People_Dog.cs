@@ -316,7 +316,7 @@ public class People_Dog : People
 
 					iTween.MoveTo( myTF.gameObject, walkInfo );
 
-					Game curScene = (Game)WorldManager.instance.GetCurSceneName();
+					Game curScene = (Game)WorldManager.instance.GetCurScene();
 					curScene.GetGuiManagerGame().m_GuiGameTop.SetActiveDog(false);
 
 					// The reward is fixed when the popup opens, so the ad callback pays the amount

@@ -260,7 +260,7 @@ public class People_Normal : People {
 				{
 					if(m_IsAngry)
 					{
-						Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+						Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 						GuiPopupStaff guiPopupStaff = curScene.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff();
 
 						// Staff upgrades can resolve angry shoppers automatically as they pass the
@@ -277,7 +277,7 @@ public class People_Normal : People {
 
 	public void CheckAngryMode()
 	{
-		Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+		Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 
 		// Each angry shopper uses up one USC count; at zero no one turns angry.
 		if(curScene.GetGuiManagerGame().m_GuiGameTop.GetUscNum() > 0)
@@ -310,7 +310,7 @@ public class People_Normal : People {
 	}
 	public void CheckExclamationy()
 	{
-		Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+		Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 
 		// Gold tickets take priority; cash or satisfaction tickets are drawn from whichever pool
 		// is larger, and a tie goes to cash.
@@ -402,7 +402,7 @@ public class People_Normal : People {
 			if( m_PEOPLE_STATE == PEOPLE_STATE.WALK || m_PEOPLE_STATE == PEOPLE_STATE.LOOK  )
 			{
 				WorldManager.instance.m_Player.SetAchieveCount(ACHIEVE_TYPE.CUSTOMER_COUNT, 1);
-				Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+				Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 
 				int defAddCsi = WorldManager.instance.m_DataManager.m_SystemTable.GetDefAddCsi();
 				curScene.GetGuiManagerGame().m_GuiGameTop.SetCsiNum(defAddCsi);	// 만족도 수치 증가
@@ -436,7 +436,7 @@ public class People_Normal : People {
 			}
 			else if(m_IsExclamationy == 2)
 			{
-				Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+				Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 				curScene.GetGuiManagerGame().m_GuiGameTop.SetCsiNum(WorldManager.instance.m_DataManager.m_SystemTable.GetQscCsiValue());
 
 				StartCoroutine(DestroyDirCsi(myTF.gameObject, 0f));
@@ -452,7 +452,7 @@ public class People_Normal : People {
 
 		float effectTime = 2f;
 
-		Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+		Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 		Transform popupObj = Util.CreateObject("[Prefabs]/[Gui]/GoldTicket", curScene.GetGuiManagerGame().GetGuiManager_UITF());
 		popupObj.localPosition = new Vector3(0, 0, 0);
 		popupObj.position = WoroldToGui(this.gameObject.transform.position);

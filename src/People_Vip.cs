@@ -245,7 +245,7 @@ public class People_Vip : People {
 				// inside the centre band.
 				if( !m_IsAutoTouch )
 				{
-					Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName() ;
+					Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurScene() ;
 					GuiPopupStaff guiPopupStaff = game.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff() ;
 					if(guiPopupStaff.CheckAutoVipTouch())
 					{
@@ -264,7 +264,7 @@ public class People_Vip : People {
 	{
 		// The collider stays enabled even when touch is off; taps are gated by m_CanTouch instead.
 		if( null != m_Collider ){ m_Collider.enabled = true ; }
-		Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName() ;
+		Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurScene() ;
 		game.GetGuiManagerGame().m_GuiGameBottom.OnOffVipBtn(isCol&&MonoSingleton<PeopleManager>.instance.GetVipEnergy() > 0) ;
 
 		if( isCol && MonoSingleton<PeopleManager>.instance.GetVipEnergy() > 0 )

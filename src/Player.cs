@@ -110,7 +110,7 @@ public class Player
 
         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
         {
-            game = (Game)WorldManager.instance.GetCurSceneName();
+            game = (Game)WorldManager.instance.GetCurScene();
             isGamP = true;
         }
 
@@ -152,7 +152,7 @@ public class Player
         {
             if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
             {
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
 
                 game.GetGuiManagerGame().m_GuiGameTop.ShowAddGold((int)gold);
             }
@@ -162,7 +162,7 @@ public class Player
 
         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
         {
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
 
             game.GetGuiManagerGame().m_GuiGameTop.SetGold();
         }
@@ -322,7 +322,7 @@ public class Player
     {
         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
         {
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
 
             game.GetGuiManagerGame().m_GuiGameTop.SetSP();
         }
@@ -361,7 +361,7 @@ public class Player
         double CalTotalPPM = 0;
         double checkMarketVal = 1;
         double addPercent = 1;
-        Game game = (Game)WorldManager.instance.GetCurSceneName();
+        Game game = (Game)WorldManager.instance.GetCurScene();
 
         int marketIndex = m_DataMarketing.FindIndex(info => info.marketingNumber.Equals(shop.section_numcode));
         if (marketIndex >= 0)
@@ -422,7 +422,7 @@ public class Player
                 int sectionLevel = m_DataFloorShop[indexFloor].m_DataShopInfo[i].sectionLevel;
                 SectionLevelData dataSectionLevel = WorldManager.instance.m_DataManager.m_SectionLevelTable.GetSectionType(section_numcode, sectionLevel);
 
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
                 if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
                 {
                     csi = 100 - game.GetGuiManagerGame().m_GuiGameTop.GetCsiMax();
@@ -463,7 +463,7 @@ public class Player
         //x20 etc data
         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
         {
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
             float ratio = game.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff().GetAddTotalDDPPM((int)Util.ParseSectionType(m_DataFloorShop[indexFloor].m_DataShopInfo[shopIndex].section_numcode));
             staffResult += dataSectionLevel.section_def_ppm * ratio;
         }
@@ -551,7 +551,7 @@ public class Player
 
             if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
             {
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
 
                 List<EmployeeData> listDpPresident = game.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff().m_ListHQ;
                 // Only department senior directors from HQ staff apply. listOverlap stops the same
@@ -924,7 +924,7 @@ public class Player
         List<int> listSections = new List<int>();
         List<DEPARTMENT_TYPE> getMarketingType = new List<DEPARTMENT_TYPE>();
 
-        Game game = (Game)WorldManager.instance.GetCurSceneName();
+        Game game = (Game)WorldManager.instance.GetCurScene();
         DEPARTMENT_TYPE[] getAllTypes = game.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff().GetAllDepartMentType();
 
         if (m_DataFloorShop.Count > 0) {
@@ -1021,14 +1021,14 @@ public class Player
             m_DataMarketing.Remove(maketInfo);
             PrefManager.instance.SavePrefMarketing(m_DataMarketing);
 
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
             game.GetMarketingIconManager().RemoveMarketingIcon(maketInfo.marketingIndex, maketInfo.marketingNumber);
 
             // Gain money is recomputed for the floor that holds the section, which GetIndexFloor
             // may report as -1.
             if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
             {
-                Game game2 = (Game)WorldManager.instance.GetCurSceneName();
+                Game game2 = (Game)WorldManager.instance.GetCurScene();
 
                 game2.GetSectionManager().UpgradeGainMoney(WorldManager.instance.m_Player.GetIndexFloor(maketInfo.marketingNumber));
             }
@@ -1102,7 +1102,7 @@ public class Player
             int level = findList[i].sectionLevel;
             SectionLevelData dataSectionLevel = WorldManager.instance.m_DataManager.m_SectionLevelTable.GetSectionType(numCode, level);
 
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
 
             if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
             {
@@ -1156,14 +1156,14 @@ public class Player
             }
         }
 
-        Game game = (Game)WorldManager.instance.GetCurSceneName();
+        Game game = (Game)WorldManager.instance.GetCurScene();
         game.GetSectionManager().UpdateSectionObject(m_DataFloorShop);
         UpdateSP();
         SaveFloorShopData(indexFloor);
     }
 
     public void AddLoadDataFloorShop() {
-        Game game = (Game)WorldManager.instance.GetCurSceneName();
+        Game game = (Game)WorldManager.instance.GetCurScene();
         game.GetSectionManager().UpdateSectionObject(m_DataFloorShop);
         UpdateSP();
     }
@@ -1195,19 +1195,19 @@ public class Player
             }
 
             if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME) {
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
                 game.GetSectionManager().UpgradeSection(indexFloor, getList[0], upgradeshopInfo);
             }
         }
 
         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
         {
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
 
             game.GetSectionManager().UpgradeGainMoney(indexFloor);
         }
 
-        Game game2 = (Game)WorldManager.instance.GetCurSceneName();
+        Game game2 = (Game)WorldManager.instance.GetCurScene();
         game2.GetSectionManager().UpdateCashBar(indexFloor);
         UpdateSP();
     }
@@ -1399,7 +1399,7 @@ public class Player
     public void RemoveSection(DataShopInfo dataShopInfo) {
         int floorIndex = -1;
         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME) {
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
             game.GetSectionManager().RemoveSection(dataShopInfo);
 
             SectionLevelData dataSectionLevel = WorldManager.instance.m_DataManager.m_SectionLevelTable.GetSectionType(dataShopInfo.section_numcode , 1);
@@ -1479,7 +1479,7 @@ public class Player
                         m_DataFloorShop[indexFloor].m_DataShopInfo[i].SetInstallTime(Util.GetNowTimeSpan());
                     }
 
-                    Game game = (Game)WorldManager.instance.GetCurSceneName();
+                    Game game = (Game)WorldManager.instance.GetCurScene();
                     game.GetSectionManager().UpdateStar(indexFloor, m_Section_numcode);
                 }
             }
@@ -1572,7 +1572,7 @@ public class Player
             }
         }
 
-        Game game = (Game)WorldManager.instance.GetCurSceneName();
+        Game game = (Game)WorldManager.instance.GetCurScene();
         game.GetSectionManager().UpdateSalesButton(m_DataFloorShop);
         // This indexes m_DataFloorShop without the range check used above.
         game.GetGuiManagerGame().m_GuiGameBottom.GetGuiPopupStaff().SetListSales(m_DataFloorShop[indexFloor]);
@@ -1606,7 +1606,7 @@ public class Player
                 if (floorIndex >= 0 && saleIndex >= 0)
                 {
                     m_DataFloorShop[floorIndex].ReleaseSales(saleIndex);
-                    Game game = (Game)WorldManager.instance.GetCurSceneName();
+                    Game game = (Game)WorldManager.instance.GetCurScene();
                     game.GetSectionManager().UpdateCashBar(floorIndex);
                     SaveFloorStaffData(floorIndex);
                 }
@@ -1647,7 +1647,7 @@ public class Player
 
             if (floorIndex >= 0 && saleIndex >= 0)
             {
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
                 game.GetSectionManager().RemoveSales(floorIndex , dataStaff);
                 m_DataFloorShop[floorIndex].ReleaseSales(saleIndex);
                 game.GetSectionManager().UpdateCashBar(floorIndex);
@@ -1678,7 +1678,7 @@ public class Player
             }
 
             if (floorIndex >= 0 && saleIndex >= 0) {
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
    
                 m_DataFloorShop[floorIndex].m_DataStaffs[saleIndex].SetIsActive(dataStaff.GetActive());
                 game.GetSectionManager().UpdateSalesButton(m_DataFloorShop);
@@ -1716,7 +1716,7 @@ public class Player
 
             if (floorIndex >= 0 && saleIndex >= 0)
             {
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
                 game.GetSectionManager().RemoveBackSales(floorIndex, dataStaff);
                 m_DataFloorShop[floorIndex].ReleaseSales(saleIndex);
                 game.GetSectionManager().UpdateCashBar(floorIndex);
@@ -1749,7 +1749,7 @@ public class Player
             if (floorIndex >= 0 && saleIndex >= 0) {
                 m_DataFloorShop[floorIndex].m_DataStaffs[saleIndex].SetDataStaffTime(-1);
                 m_DataFloorShop[floorIndex].m_DataStaffs[saleIndex].SetIsActive(true);
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
                 game.GetSectionManager().ExpireSales(floorIndex, dataStaff);
                 game.GetSectionManager().DirLifeTimeLabel(floorIndex, dataStaff);
                 game.GetSectionManager().UpdateCashBar(floorIndex);
@@ -1793,7 +1793,7 @@ public class Player
                 {
                     m_DataFloorShop[floorIndex].m_DataStaffs[saleIndex].SetIsActive(true);
                 }
-                Game game = (Game)WorldManager.instance.GetCurSceneName();
+                Game game = (Game)WorldManager.instance.GetCurScene();
                 game.GetSectionManager().ExpireSales(floorIndex, dataStaff);
                 game.GetSectionManager().DirExtendLabel(floorIndex, dataStaff);
                 game.GetSectionManager().UpdateCashBar(floorIndex);
@@ -1879,7 +1879,7 @@ public class Player
     {
         if (isYes)
         {
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
             game.ClosePopup();
             game.GetGuiManagerGame().m_GuiGameBottom.OnClickMarket(null);
         }
@@ -1892,7 +1892,7 @@ public class Player
     {
         if (isYes)
         {
-            Game game = (Game)WorldManager.instance.GetCurSceneName();
+            Game game = (Game)WorldManager.instance.GetCurScene();
             game.ClosePopup();
             game.GetGuiManagerGame().m_GuiGameBottom.OnClickPayShop(null);
         }
@@ -1938,7 +1938,7 @@ public class Player
             {
                 if (m_DataMarketing[i].marketingNumber.Equals(section_numcode))
                 {
-                    Game game = (Game)WorldManager.instance.GetCurSceneName();
+                    Game game = (Game)WorldManager.instance.GetCurScene();
                     game.GetMarketingIconManager().RemoveMarketingIcon(m_DataMarketing[i].marketingIndex, m_DataMarketing[i].marketingNumber);
 
                     getIndex = i;
@@ -1962,7 +1962,7 @@ public class Player
     {
         bool isInit = false;
 
-        Game game = (Game)WorldManager.instance.GetCurSceneName();
+        Game game = (Game)WorldManager.instance.GetCurScene();
 
         if (m_DataMarketing != null)
         {
@@ -1989,7 +1989,7 @@ public class Player
 
         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
         {
-            Game game1 = (Game)WorldManager.instance.GetCurSceneName();
+            Game game1 = (Game)WorldManager.instance.GetCurScene();
 
             game1.GetSectionManager().UpgradeGainMoney(WorldManager.instance.m_Player.GetIndexFloor(info.marketingNumber));
         }
@@ -2015,7 +2015,7 @@ public class Player
 
                         if (WorldManager.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
                         {
-                            Game game = (Game)WorldManager.instance.GetCurSceneName();
+                            Game game = (Game)WorldManager.instance.GetCurScene();
 
                             game.GetSectionManager().UpgradeGainMoney(WorldManager.instance.m_Player.GetIndexFloor(info.marketingNumber));
                         }

@@ -907,7 +907,7 @@ public class Section : MonoBehaviour
 
     public void UpdateCashBar()
     {       
-        Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+        Game curScene = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 
         bool marketing = MonoSingleton<WorldManager>.instance.m_Player.GetMarketing(m_IndexFloor) ? true : false;
         float boostTime = MonoSingleton<WorldManager>.instance.m_Player.GetAutoGainStaff(m_IndexFloor);

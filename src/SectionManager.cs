@@ -527,7 +527,7 @@ public class SectionManager : MonoBehaviour {
 			if (totalIdleCash <= 0) {
 				bResult = false;
 			} else {
-				Game curScene = (Game)WorldManager.instance.GetCurSceneName ();
+				Game curScene = (Game)WorldManager.instance.GetCurScene ();
 				GuiPopupStaff staffScript = curScene.GetGuiManagerGame ().m_GuiGameBottom.GetGuiPopupStaff ();
 				int extraIdleCash = 0;
 

@@ -45,7 +45,7 @@ public class TutWindowManager : MonoSingleton<TutWindowManager>
         // WorldManager.
         if ( true == Define.IS_TUT )
         {
-            Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurSceneName());
+            Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurScene());
 
             switch (MonoSingleton<WorldManager>.instance.GetTutSeq())
             {
@@ -125,7 +125,7 @@ public class TutWindowManager : MonoSingleton<TutWindowManager>
 
     public void TutoThree()
     {
-        Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurSceneName());
+        Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurScene());
 
         Vector3 arrowPos = new Vector3(-138, 50, 0);
         // On iPhone X layouts the arrow is raised by the bottom GUI's extra offset to clear the

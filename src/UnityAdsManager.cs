@@ -68,7 +68,7 @@ public class UnityAdsManager : MonoBehaviour
 
     public void ShowRewardAd( REWARD_TYPE rewardType )
     {
-        Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurSceneName());
+        Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurScene());
         // Marks the app pause that the ad brings, so coming back from it offers no idle cash.
         game.GetSectionManager().SetAdsPause(true);
         game = null;
@@ -130,7 +130,7 @@ public class UnityAdsManager : MonoBehaviour
             case ShowResult.Finished:
                 Debug.Log("The ad was successfully shown.");
 
-                Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurSceneName());
+                Game game = ((Game)MonoSingleton<WorldManager>.instance.GetCurScene());
 
                 // The idle cash is doubled. For example, 1,500 idle cash is credited and shown as
                 // 3,000.

@@ -113,10 +113,10 @@ public class WorldManager : MonoSingleton<WorldManager> {
 	
 	//	현재 씬 타입을 리턴
 	public SCENE_TYPE GetCurSceneType()		{ return m_CurSceneType; }
-	public SceneSuper GetCurSceneName() 	{ return m_SceneList[m_CurSceneType]; }
+	public SceneSuper GetCurScene() 	{ return m_SceneList[m_CurSceneType]; }
 	public Transform GetGameLayer() {
 		if (GetCurSceneType() == SCENE_TYPE.SCENE_GAME) {
-			Game scene = (Game)GetCurSceneName();
+			Game scene = (Game)GetCurScene();
 			return scene.GetGuiManagerGame().m_GameLayer.GetLayer(GAME_LAYER.LAYER_GAME);
 		}
 		return null;

@@ -73,7 +73,7 @@ namespace PrefData
 			// 도전과제 아이콘에 Red Dot을 표시해줄것인지 결정, CheckRedDotAchieve 함수
 			if (MonoSingleton<WorldManager>.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
 			{
-				Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+				Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 				game.GetGuiManagerGame().m_GuiGameBottom.OnOffCheckRedDot();
 			}
 		}
@@ -109,7 +109,7 @@ namespace PrefData
 
 				if (MonoSingleton<WorldManager>.instance.GetCurSceneType() == SCENE_TYPE.SCENE_GAME)
 				{
-					Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurSceneName();
+					Game game = (Game)MonoSingleton<WorldManager>.instance.GetCurScene();
 					game.GetGuiManagerGame().m_GuiGameBottom.OnOffCheckRedDot();
 				}
 			}
